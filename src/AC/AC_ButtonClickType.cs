@@ -1,0 +1,19 @@
+using System;
+
+namespace AC
+{
+	/// <summary>
+	/// Serialized as integers, so append new members only at the end.
+	/// </summary>
+	[Serializable]
+	public enum AC_ButtonClickType
+	{
+		TurnOffMenu,
+		Crossfade,
+		OffsetElementSlot,
+		RunActionList,
+		CustomScript,
+		OffsetJournal,
+		SimulateInput
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace AC
+{
+	/// <summary>
+	/// Serialized as integers, so append new members only at the end.
+	/// </summary>
+	[Serializable]
+	public enum AC_DisplayType
+	{
+		IconOnly,
+		TextOnly,
+		IconAndText
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace AC
+{
+	/// <summary>
+	/// Serialized as integers, so append new members only at the end.
+	/// </summary>
+	[Serializable]
+	public enum AC_InventoryBoxType
+	{
+		Default,
+		HotspotBased,
+		CustomScript,
+		DisplaySelected,
+		DisplayLastSelected,
+		Container
+	}
+}

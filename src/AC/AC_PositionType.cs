@@ -1,0 +1,20 @@
+using System;
+
+namespace AC
+{
+	/// <summary>
+	/// Serialized as integers, so append new members only at the end.
+	/// </summary>
+	[Serializable]
+	public enum AC_PositionType
+	{
+		Centred,
+		Aligned,
+		Manual,
+		FollowCursor,
+		AppearAtCursorAndFreeze,
+		OnHotspot,
+		AboveSpeakingCharacter,
+		AbovePlayer
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace AC
+{
+	/// <summary>
+	/// Serialized as integers, so append new members only at the end.
+	/// </summary>
+	[Serializable]
+	public enum AC_SliderType
+	{
+		Speech,
+		Music,
+		SFX,
+		CustomScript,
+		FloatVariable
+	}
+}

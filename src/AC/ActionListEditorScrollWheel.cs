@@ -1,0 +1,14 @@
+using System;
+
+namespace AC
+{
+	/// <summary>
+	/// Serialized as integers, so append new members only at the end.
+	/// </summary>
+	[Serializable]
+	public enum ActionListEditorScrollWheel
+	{
+		PansWindow,
+		ZoomsWindow
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Exit resets the scale to one, not to whatever scale the object had before entering.
+/// </summary>
+public class ButtonScale : MonoBehaviour
+{
+	[SerializeField]
+	private float scale = 1.5f;
+
+	public void OnMouseEnterScale()
+	{
+		base.transform.localScale = Vector3.one * this.scale;
+	}
+
+	public void OnMouseExitScale()
+	{
+		base.transform.localScale= Vector3.one;
+	}
+}

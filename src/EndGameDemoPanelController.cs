@@ -1,0 +1,50 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Shows the end-of-demo panel a set number of minutes after the main menu or intro video scene
+/// becomes active.
+/// </summary>
+public class EndGameDemoPanelController : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject panel;
+    [SerializeField]
+    private int delayInMinutes;
+
+    public EndGameDemoPanelController()
+    {
+    }
+
+    private void Awake()
+    {
+        // The handler is never removed, so it keeps firing on every later scene change for as long
+        // as the event holds it.
+        SceneManager.activeSceneChanged += (_, x) => 
+        {
+            if (x.name == "MainMenu" || x.name == "IntroVideo")
+            {
+                // Restarting clears any earlier countdown, so reaching the menu again resets the
+                // timer rather than adding a second one.
+                StopAllCoroutines();
+                StartCoroutine(Process());
+            }
+        };
+    }
+
+    private System.Collections.IEnumerator Process()
+    {
+        // A delay of zero shows the panel on the next frame; 2 minutes waits 120 seconds.
+        yield return new WaitForSeconds(60 * delayInMinutes);
+        panel.gameObject.SetActive(true);
+    }
+
+    private void Update()
+    {
+        // Releasing either Shift key hides the panel at any time.
+        if (Input.GetKeyUp(KeyCode.LeftShift) || Input.GetKeyUp(KeyCode.RightShift))
+        {
+            panel.SetActive(false);
+        }
+    }
+}
