@@ -33,7 +33,7 @@ public class TitlesSceneController : MonoBehaviour
 			while (titlesRectTransform.pivot.y > 0f)
 			{
 				// Pivot y falls by 1/50 per second, so each unit of pivot takes 50 s to scroll.
-				titlesRectTransform.pivot -= new Vector2(1f, Time.deltaTime / 50f);
+				titlesRectTransform.pivot -= new Vector2(0f, Time.deltaTime / 50f);
 				yield return null;
 			}
 		}

@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test plays the start's world on a reset host with its own data folder.
+public abstract class World : IDisposable
+{
+    protected readonly string data = Path.Combine(Path.GetTempPath(), "antventor-tests", Guid.NewGuid().ToString("N"));
+
+    protected World() => Scenes.Load(data);
+
+    public void Dispose()
+    {
+        Host.Reset(data);
+        if (Directory.Exists(data)) Directory.Delete(data, true);
+    }
+
+    protected static void Run(float seconds) => Host.Run(seconds);
+    protected static string Scene => SceneManager.GetActiveScene().name;
+    protected static T Get<T>(string name) => Host.Find(name).GetComponent<T>();
+    protected static bool Active(string name) => Host.Find(name) is GameObject go && go.activeInHierarchy;
+    protected static bool Logged(string line) => Host.Log.Any(l => l.Contains(line));
+
+    protected static object Field(object target, string name)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+            if (type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo field) return field.GetValue(target);
+        throw new MissingFieldException(name);
+    }
+
+    // Restarts the game on the same data folder, as a new run of the program.
+    protected void Restart()
+    {
+        Scenes.Load(data);
+        Host.Frame();
+    }
+
+    // Goes from the main menu straight to a scene, as the toolkit's scene change does.
+    protected static void Enter(string scene)
+    {
+        Host.Frame();
+        AC.KickStarter.sceneChanger.ChangeScene(new AC.SceneInfo(scene, 0), false);
+        Host.Frame();
+        Host.Frame();
+    }
+}
