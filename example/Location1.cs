@@ -85,6 +85,9 @@ public static partial class Scenes
         fatAnt.GetComponent<SpriteRenderer>().sprite = Sprite("FatAnt_000");
         Set(fatAnt.GetComponent<FatAntController>(), "animator",
             Animator(fatAnt, new RuntimeAnimatorController().Add("SetSleep", 8f, Sprites("FatAnt_", 180, 299)).Add("SetWakeUp", 2f, Sprites("FatAnt_", 300, 329))));
+        GameObject snore = Obj("FatAntSnore", fatAnt.transform, typeof(AudioSource), typeof(PlayCharacterSound));
+        snore.GetComponent<AudioSource>().clip = Clip("FatAntSnore", 0.5f);
+        With(snore.GetComponent<PlayCharacterSound>(), ("character", fatAnt.GetComponent<SpriteRenderer>()), ("characterSound", snore.GetComponent<AudioSource>()), ("frameName", "FatAnt_200"));
         GameObject kuchka = Hotspot("Kuchka2", -3, 1, List("LookAtKuchka", null, () => ant.SendMessage("ShowSpeech", 4)));
         kuchka.AddComponent<TakeKuchka2WhileAntSleep>();
         Set(kuchka.GetComponent<TakeKuchka2WhileAntSleep>(), "sleepedAnt", fatAnt.GetComponent<SpriteRenderer>());

@@ -13,7 +13,7 @@ public abstract class World : IDisposable
 {
     protected readonly string data = Path.Combine(Path.GetTempPath(), "antventor-tests", Guid.NewGuid().ToString("N"));
 
-    protected World() => Scenes.Load(data);
+    protected World() => Restart(false);
 
     public void Dispose()
     {
@@ -34,11 +34,28 @@ public abstract class World : IDisposable
         throw new MissingFieldException(name);
     }
 
-    // Restarts the game on the same data folder, as a new run of the program.
-    protected void Restart()
+    // Starts the game anew on the same data folder, as a new run of the program, the game's statics too.
+    protected void Restart(bool frame = true)
     {
+        ((System.Collections.IList)typeof(AntHintsManager).GetField("hintsToRemove", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        typeof(PlayerJumpAnimation).GetField("jumpWithFallAfter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 8);
+        MainMenuController.shouldStartNewGame = ShowInventoryHelper.isInventoryVisible = false;
+        AntHintsManager.canShowHint = AntSpeech.canShowSpeech = true;
         Scenes.Load(data);
-        Host.Frame();
+        if (frame) Host.Frame();
+    }
+
+    protected static bool ToolkitOff => (bool)Field(typeof(AC.KickStarter).GetProperty("Runtime", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "isOff");
+
+    // 1_LOCATION after the intro, the tutorial and the location's introduction, as a saved game would be.
+    protected static void Play()
+    {
+        IntroVideoPlayerController.IntroWasShowed = TutorialController.TutorialWasShowed = true;
+        Enter("1_LOCATION");
+        AC.GlobalVariables.SetBooleanValue(21, true);
+        AC.GlobalVariables.SetBooleanValue(34, true);
+        AC.KickStarter.localVariables.localVars[8].val = 1;
+        Run(1.5f);
     }
 
     // Goes from the main menu straight to a scene, as the toolkit's scene change does.
