@@ -58,7 +58,7 @@ public class BootTests : World
         Assert.Equal(3, PausePanel.LanguageIndex);
         Assert.False(GlobalVariables.GetBooleanValue(11));
         Assert.False(PausePanel.instance.PanelEnabled());
-        Assert.Equal(0f, KickStarterVolume(SoundType.Music));
+        Assert.Equal(0f, Volume(SoundType.Music));
         Run(5.2f);
         Assert.True(ToolkitOff);
         Assert.True(Get<AudioSource>("IntroSound").isPlaying);
@@ -71,9 +71,7 @@ public class BootTests : World
         Host.Frame();
         Assert.Equal("1_LOCATION", Scene);
         Assert.True(IntroVideoPlayerController.IntroWasShowed);
-        Assert.Equal(PausePanel.MusicVolume, KickStarterVolume(SoundType.Music));
-        Assert.Equal(PausePanel.SFXVolume, KickStarterVolume(SoundType.SFX));
+        Assert.Equal(PausePanel.MusicVolume, Volume(SoundType.Music));
+        Assert.Equal(PausePanel.SFXVolume, Volume(SoundType.SFX));
     }
-
-    private static float KickStarterVolume(SoundType type) => (float)typeof(Options).GetMethod("Volume", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(KickStarter.options, new object[] { type });
 }

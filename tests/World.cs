@@ -45,6 +45,8 @@ public abstract class World : IDisposable
         if (frame) Host.Frame();
     }
 
+    protected static float Volume(AC.SoundType type) => (float)typeof(AC.Options).GetMethod("Volume", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(AC.KickStarter.options, new object[] { type });
+
     protected static bool ToolkitOff => (bool)Field(typeof(AC.KickStarter).GetProperty("Runtime", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "isOff");
 
     // 1_LOCATION after the intro, the tutorial and the location's introduction, as a saved game would be.
