@@ -148,7 +148,7 @@ public static partial class Scenes
         GameObject ant = Obj("Ant", null, typeof(Player), typeof(Collider2D));
         ant.transform.position = new Vector3(x, y, 0);
         var player = ant.GetComponent<Player>();
-        player.spriteChild = Renderer("AntSprite", ant.transform, null).transform;
+        player.spriteChild = Renderer("AntSprite", ant.transform, "AntIdle_L_000").transform;
         player.spriteChild.GetComponent<SpriteRenderer>().enabled = shown;
         player.soundChild = Audio("AntSteps", ant.transform).transform;
         player.walkSound = Clip("AntSteps", 0.5f);

@@ -127,6 +127,12 @@ namespace AC
                 transform.position = way.magnitude <= step ? target.Value : transform.position + way.normalized * step;
                 if (way.magnitude <= step) target = null;
             }
+        }
+
+        // After the scene's animators, so that a named animation shows over them.
+        private void LateUpdate()
+        {
+            if (KickStarter.Runtime.isOff) return;
             string animation = target.HasValue ? (isRunning ? runAnimSprite : walkAnimSprite) : idleAnimSprite;
             bool flipped = facing == CharDirection.Right || facing == CharDirection.UpRight || facing == CharDirection.DownRight;
             spriteChild.localScale = new Vector3(Mathf.Abs(spriteChild.localScale.x) * (flipped ? -1 : 1), spriteChild.localScale.y, spriteChild.localScale.z);
@@ -143,7 +149,7 @@ namespace AC
 
         private static CharDirection Facing(Vector3 way)
         {
-            float angle = Mathf.Abs(way.x) < 1e-3f && Mathf.Abs(way.y) < 1e-3f ? 0 : (float)(Math.Atan2(way.y, way.x) * 180 / Math.PI);
+            float angle = (float)(Math.Atan2(way.y, way.x) * 180 / Math.PI);
             CharDirection[] byAngle = { CharDirection.Right, CharDirection.UpRight, CharDirection.Up, CharDirection.UpLeft, CharDirection.Left, CharDirection.DownLeft, CharDirection.Down, CharDirection.DownRight };
             return byAngle[((int)Math.Round(angle / 45f) + 8) % 8];
         }

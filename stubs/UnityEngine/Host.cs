@@ -74,6 +74,7 @@ namespace UnityEngine
             }
             foreach (Component c in Live().SelectMany(g => g.components).ToList())
                 if (!(c is Behaviour b) || b.enabled) c.Tick(deltaTime);
+            foreach (MonoBehaviour b in Behaviours().Where(b => b.enabled && b.started)) b.Message("LateUpdate");
             gui.Clear();
             foreach (MonoBehaviour b in Behaviours().Where(b => b.enabled)) b.Message("OnGUI");
             LoadPending();
