@@ -165,7 +165,7 @@ public static partial class Scenes
         Obj("Main Camera", null, typeof(Camera)).GetComponent<Camera>().orthographicSize = 9;
         Player(0, 0, false);
         Obj("SteamManager", null, typeof(SteamManager), typeof(SteamAntVentor), typeof(SteamTestAchievement), typeof(PlayGamesScript), typeof(nVidiaShieldManager), typeof(FPSDisplay));
-        Obj("Systems", null, typeof(AutoSave), typeof(SceneLoader), typeof(CustomEventManager));
+        Obj("Systems", null, typeof(AutoSave), typeof(SceneLoader), typeof(CustomEventManager), typeof(DontDestroyOnLoad));
 
         GameObject canvas = Ui("GameCanvas", null, 960, 540, 1920, 1080, typeof(Canvas), typeof(LocalizationManager), typeof(CustomGamepadController), typeof(PausePanel), typeof(EndGameDemoPanelController));
         canvas.GetComponent<Canvas>().sortingOrder = 20;
