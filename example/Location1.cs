@@ -107,7 +107,10 @@ public static partial class Scenes
         GameObject warden = Hotspot("Warden", 8, 0, List("TalkToWarden", null, () => ant.SendMessage("ShowSpeech", 0)));
         warden.AddComponent<WardenDistracted>();
         ActionList toTitles = List("GoToTitles", null, () => KickStarter.sceneChanger.ChangeScene(new SceneInfo("Titles", 4), false, true));
-        With(Hotspot("Exit", 9, -3, toTitles).AddComponent<HotspotDoubleClick>(), ("interaction", toTitles));
+        GameObject exit = Hotspot("Exit", 9, -3, toTitles);
+        With(exit.AddComponent<HotspotDoubleClick>(), ("interaction", toTitles));
+        exit.GetComponent<Hotspot>().walkToMarker = Obj("ExitMarker", null, typeof(Marker)).GetComponent<Marker>();
+        exit.GetComponent<Hotspot>().walkToMarker.transform.position = new Vector3(9, -3, 0);
         GameObject introDone = Obj("IntroDoneTrigger", null, typeof(Collider2D), typeof(AC_Trigger), typeof(TriggerStateController));
         introDone.transform.position = new Vector3(4, -3, 0);
         introDone.GetComponent<Collider2D>().isTrigger = true;
@@ -137,6 +140,7 @@ public static partial class Scenes
 
         GameObject hintParent = Obj("HintParent", ant.transform);
         SpriteRenderer hintContent = Renderer("HintContent", hintParent.transform, null, 0, 2);
+        hintContent.sortingOrder = 5;
         hintContent.gameObject.SetActive(false);
         GameObject timer = Obj("HintTimer", hintContent.transform, typeof(TextMesh), typeof(Renderer), typeof(SpriteText));
         var textMesh = timer.GetComponent<TextMesh>();

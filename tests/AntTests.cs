@@ -159,9 +159,11 @@ public class AntTests : World
         Assert.True(Ant.GetMoveDirection().x < 0);
         Ant.Halt();
         Run(0.1f);
-        KickStarter.playerInput.SetXBoxCursorPosition(new Vector2(1500, 360));
+        KickStarter.playerInput.SetXBoxCursorPosition(new Vector2(1400, 700));
         Host.Press("InteractionA");
         Ant.Halt();
+        Ant.SetSpriteDirection(CharDirection.Left, false);
+        Host.Frame();
         Host.Send("Ant", "MoveToSavedPosition");
         Assert.False(Ant.IsMovingAlongPath());
     }

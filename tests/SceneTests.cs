@@ -86,3 +86,87 @@ public class SceneTests : World
         Assert.True(Active("EndDemoPanel"));
     }
 }
+
+public class SceneHelperTests : World
+{
+    private static bool State(string animator, string state) => Get<Animator>(animator).GetCurrentAnimatorStateInfo(0).IsName(state);
+
+    [Fact]
+    public void J17_TheSceneHelpersDriveTheirObjects()
+    {
+        Play();
+        Assert.True(State("SpiderDrop", "DropSpider0"));
+        Get<Animator>("Spider").SetTrigger("SpiderDance1");
+        Host.Frame();
+        Assert.True(State("SpiderDrop", "DropSpider1"));
+
+        Hotspot kuchka = Get<Hotspot>("Kuchka2");
+        Assert.True(kuchka.invButtons[0].isDisabled);
+        Host.Send("FatAnt", "SetSleepState");
+        Run(1.55f);
+        Assert.Equal("FatAnt_203", Get<SpriteRenderer>("FatAnt").sprite.name);
+        Assert.False(kuchka.invButtons[0].isDisabled);
+        Run(6.5f);
+        Assert.True(kuchka.invButtons[0].isDisabled);
+        Host.Send("FatAnt", "SetWakeUpState");
+        Assert.True(State("FatAnt", "SetWakeUp"));
+
+        Get<WardenDistracted>("Warden").DistractWardenAfterDelay();
+        Run(0.9f);
+        Assert.Equal(0, KickStarter.localVariables.localVars[9].val);
+        Run(0.2f);
+        Assert.Equal(1, KickStarter.localVariables.localVars[9].val);
+
+        GlobalVariables.SetBooleanValue(21, false);
+        Get<TriggerStateController>("IntroDoneTrigger").SetTriggerState(0);
+        KickStarter.player.MoveToPoint(new Vector3(4, -3, 0));
+        Run(2f);
+        Assert.False(GlobalVariables.GetBooleanValue(21));
+        KickStarter.player.MoveToPoint(new Vector3(0, -3, 0));
+        Run(2f);
+        Get<TriggerStateController>("IntroDoneTrigger").SetTriggerState(1);
+        KickStarter.player.MoveToPoint(new Vector3(4, -3, 0));
+        Run(2f);
+        Assert.True(GlobalVariables.GetBooleanValue(21));
+
+        Host.Send("WalkCursor", "Hide");
+        Assert.False(KickStarter.cursorManager.allowWalkCursor);
+        Host.Send("WalkCursor", "Show");
+        Assert.True(KickStarter.cursorManager.allowWalkCursor);
+        KickStarter.player.transform.localRotation = new Quaternion(0, 0, 1, 0);
+        Host.Frame();
+        Assert.Equal(1f, Get<Transform>("AntHotspot").localRotation.z);
+        Host.Press("Hint");
+        Run(0.6f);
+        Assert.Equal(Get<Renderer>("HintContent").sortingOrder + 1, Get<Renderer>("HintTimer").sortingOrder);
+        Screen.SetResolution(1024, 768, false);
+        Host.Frame();
+        Assert.Equal(11f, Camera.main.orthographicSize);
+        Screen.SetResolution(1920, 1080, true);
+        Host.Frame();
+        Assert.Contains(Host.Screen().Split('\n'), l => l.StartsWith("gui: label \"") && l.Contains(" fps)\""));
+
+        Host.Send("CutscenePlayer", "PlayVideo");
+        Assert.True(Active("CutsceneVideo") && Active("Background"));
+        Run(0.2f);
+        Assert.False(Active("Background"));
+        Host.Send("CutscenePlayer", "StopVideo");
+        Assert.True(Active("Background") && !Active("CutsceneVideo"));
+
+        KickStarter.settingsManager.inputMethod = InputMethod.MouseAndKeyboard;
+        Host.Mouse(1500, 360);
+        Host.Press("Mouse0");
+        Assert.False(GlobalVariables.GetBooleanValue(39));
+        Assert.True(KickStarter.player.IsMovingAlongPath());
+        Host.Press("Mouse0");
+        Assert.True(GlobalVariables.GetBooleanValue(39));
+        Assert.False(KickStarter.player.IsMovingAlongPath());
+        Assert.True(Active("Systems"));
+        Host.Frame();
+        Assert.Equal("Titles", Scene);
+        Assert.True(Active("Systems"));
+        SceneLoader.instance.LoadScene("MainMenu");
+        Host.Frame();
+        Assert.Equal("MainMenu", Scene);
+    }
+}
