@@ -474,8 +474,8 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text, GUIStyle style) => Host.gui.Add("label \"" + text + "\" at " + position.x + "," + position.y);
-        public static void DrawTexture(Rect position, Texture image) => Host.gui.Add("texture " + image?.name + " at " + position.x + "," + position.y + " size " + position.width);
+        public static void Label(Rect position, string text, GUIStyle style) => Host.gui.Add("label \"" + text + "\" at " + position.x.ToString("0") + "," + position.y.ToString("0"));
+        public static void DrawTexture(Rect position, Texture image) => Host.gui.Add("texture " + image?.name + " at " + position.x.ToString("0") + "," + position.y.ToString("0") + " size " + position.width.ToString("0"));
     }
 }
 

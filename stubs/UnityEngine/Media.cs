@@ -63,8 +63,7 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-        internal override string Describe() => enabled && sprite != null ? "sprite " + sprite.name + (color.a < 1 ? " alpha " + color.a.ToString("0.00") : "") : null;
+        internal override string Describe() => enabled && sprite != null ? "sprite " + sprite.name + " at " + transform.position.x.ToString("0.0") + "," + transform.position.y.ToString("0.0") : null;
     }
 
     public class TextMesh : Component
