@@ -13,7 +13,7 @@ namespace AC
     public enum GameState { Normal, Cutscene, DialogOptions, Paused }
     public enum InputMethod { MouseAndKeyboard, KeyboardOrController, TouchScreen }
     public enum SoundType { SFX, Music, Other, Speech }
-    public enum SetVarMethod { SetValue, IncreaseByValue }
+    public enum SetVarMethod { SetValue }
 
     public class SettingsManager
     {
@@ -37,7 +37,7 @@ namespace AC
         public string label;
         public int val;
 
-        public void SetValue(int newValue, SetVarMethod setVarMethod) => val = setVarMethod == SetVarMethod.IncreaseByValue ? val + newValue : newValue;
+        public void SetValue(int newValue, SetVarMethod setVarMethod) => val = newValue;
     }
 
     public class RuntimeVariables
