@@ -56,18 +56,13 @@ namespace AC
 
         public bool IsOff() => !isOn;
 
-        public bool TurnOn(bool doFade = true)
+        public void TurnOn(bool doFade = true)
         {
             if (!isOn) openedAt = Time.time;
             isOn = true;
-            return true;
         }
 
-        public bool TurnOff(bool doFade = true, bool doSkipCheck = false)
-        {
-            isOn = false;
-            return true;
-        }
+        public void TurnOff(bool doFade = true, bool doSkipCheck = false) => isOn = false;
 
         // True while the menu is still opening, within the fading time since it turned on.
         public bool CanPlaySoundOnOpen(float fadingTime) => isOn && Time.time - openedAt < fadingTime;
