@@ -104,7 +104,14 @@ public static partial class Scenes
             ("spiderAnimator", Animator(spider, new RuntimeAnimatorController().Add("SpiderDance1", 2f, Sprites("SpiderDance1_", 0, 23)).Add("SpiderDance3", 2f, Sprites("SpiderDance3_", 0, 23)))),
             ("dropAnimator", Animator(drop, new RuntimeAnimatorController().Add("DropSpider0", 1f, Sprites("Drop0_", 0, 11)).Add("DropSpider1", 1f, Sprites("Drop1_", 0, 11)).Add("DropSpider3", 1f, Sprites("Drop3_", 0, 11)))));
 
-        GameObject warden = Hotspot("Warden", 8, 0, List("TalkToWarden", null, () => ant.SendMessage("ShowSpeech", 0)));
+        GameObject cutscene = Obj("CutsceneVideo", null, typeof(VideoPlayer));
+        cutscene.GetComponent<VideoPlayer>().clip = new VideoClip("WardenCutscene", 10);
+        cutscene.SetActive(false);
+        GameObject cutscenePlayer = Obj("CutscenePlayer", null, typeof(CustomVideoPlayer));
+        With(cutscenePlayer.GetComponent<CustomVideoPlayer>(), ("videoplayerObject", cutscene), ("offWhileVideoPlaying", background.gameObject));
+        ActionList wardenCutscene = List("WardenCutscene", null, () => cutscenePlayer.SendMessage("PlayVideo"), ActionList.Wait(10), () => cutscenePlayer.SendMessage("StopVideo"));
+        wardenCutscene.isCutscene = true;
+        GameObject warden = Hotspot("Warden", 8, 0, wardenCutscene);
         warden.AddComponent<WardenDistracted>();
         ActionList toTitles = List("GoToTitles", null, () => KickStarter.sceneChanger.ChangeScene(new SceneInfo("Titles", 4), false, true));
         GameObject exit = Hotspot("Exit", 9, -3, toTitles);
@@ -121,10 +128,6 @@ public static partial class Scenes
             KickStarter.localVariables.localVars[8].SetValue(1, SetVarMethod.SetValue);
         });
 
-        GameObject cutscene = Obj("CutsceneVideo", null, typeof(VideoPlayer));
-        cutscene.GetComponent<VideoPlayer>().clip = new VideoClip("WardenCutscene", 10);
-        cutscene.SetActive(false);
-        With(Obj("CutscenePlayer", null, typeof(CustomVideoPlayer)).GetComponent<CustomVideoPlayer>(), ("videoplayerObject", cutscene), ("offWhileVideoPlaying", background.gameObject));
         Set(Obj("ActiveZone", null, typeof(ActiveZone)).GetComponent<ActiveZone>(), "zoneRenderer", Renderer("ZoneLight", null, "ActiveZoneLight", 6, -3));
         Obj("WalkCursor", null, typeof(WalkCursorManager));
         Tutorial(ant);

@@ -308,6 +308,7 @@ public static partial class Scenes
         GameObject video = Ui("Video", canvas.transform, 960, 540, 1920, 1080, typeof(RawImage), typeof(VideoPlayer), typeof(StreamVideo));
         var clip = new VideoClip("IntroVideo", 46);
         video.GetComponent<VideoPlayer>().clip = clip;
+        video.GetComponent<VideoPlayer>().playOnAwake = false;
         With(video.GetComponent<StreamVideo>(), ("image", video.GetComponent<RawImage>()), ("videoClip", clip), ("videoPlayer", video.GetComponent<VideoPlayer>()),
             ("audioSource", Audio("IntroSound", video.transform, Clip("IntroSoundtrack", 46))));
         video.SetActive(false);

@@ -20,6 +20,7 @@ public class AntTests : World
         Play();
         Host.Press("Hint");
         Run(0.6f);
+        Assert.Matches("^Ant(Think|Facepalm)_0", Get<SpriteRenderer>("AntSprite").sprite.name);
         Host.Find("ThoughtContent").SetActive(true);
         Host.Send("Ant", "ShowSpeech", "2");
         Assert.False(Active("HintContent"));
@@ -69,6 +70,7 @@ public class AntTests : World
         Assert.True(Get<AudioSource>("VataSound").isPlaying);
         Run(0.1f);
         Assert.True(AntAnimator.GetCurrentAnimatorStateInfo(0).IsName("AntVata"));
+        Assert.StartsWith("AntVata_", Get<SpriteRenderer>("AntSprite").sprite.name);
         Run(4f);
         Assert.Equal(1, PlayerPrefs.GetInt("AntHaveVata"));
         Assert.Equal(PausePanel.SFXVolume / 4 * PausePanel.SFXVolume, Get<AudioSource>("Flea").volume, 3);

@@ -70,17 +70,23 @@ public class InventoryTests : World
         CursorAt(100, 100);
         Assert.Null(PlayerCursor.customCursor.texture);
 
-        KickStarter.runtimeInventory.localItems.AddRange(new[] { Item("PugovkaBrown"), Item("PugovkaRed") });
-        KickStarter.runtimeInventory.selectedItem = Item("Palka");
+        KickStarter.runtimeInventory.selectedItem = null;
+        KickStarter.runtimeInventory.localItems.Add(Item("PugovkaRed"));
         Host.Press("InventoryButton");
         CursorAt(900, 1000);
+        Host.Press("InteractionA");
+        CursorAt(1020, 1000);
+        Assert.Equal("Vetka", KickStarter.runtimeInventory.selectedItem.label);
+        Assert.Equal("Vetka", PlayerCursor.customCursor.texture.name);
+        KickStarter.runtimeInventory.selectedItem = Item("Palka");
+        CursorAt(780, 1000);
         Assert.Equal("PugovkaBrown", KickStarter.runtimeInventory.hoverItem.label);
         Assert.Null(PlayerCursor.customCursor.texture);
         GlobalVariables.SetBooleanValue(13, true);
         Host.Frame();
         Assert.Equal("Palka", PlayerCursor.customCursor.texture.name);
         KickStarter.runtimeInventory.selectedItem = Item("PugovkaBrown");
-        CursorAt(1020, 1000);
+        CursorAt(1140, 1000);
         Assert.Null(PlayerCursor.customCursor.texture);
     }
 }

@@ -74,7 +74,7 @@ public class PauseTests : World
             (() => GlobalVariables.SetBooleanValue(21, false), () => GlobalVariables.SetBooleanValue(21, true)),
             (() => GlobalVariables.SetBooleanValue(34, false), () => GlobalVariables.SetBooleanValue(34, true)),
             (() => KickStarter.localVariables.localVars[8].val = 0, () => KickStarter.localVariables.localVars[8].val = 1),
-            (() => KickStarter.stateHandler.gameState = GameState.Cutscene, () => KickStarter.stateHandler.gameState = GameState.Normal),
+            (() => Get<Hotspot>("Warden").RunUseInteraction(), () => Run(10f)),
             (() => IntroVideoPlayerController.IntroWasShowed = false, () => IntroVideoPlayerController.IntroWasShowed = true),
             (() => Host.Send("Ant", "AntClimbUp", "2"), () => Host.Send("Ant", "AntStopClimb")),
             (() => { Host.Find("ConfirmControllerPanel").SetActive(true); Host.Press("Escape"); }, () => Host.Find("ConfirmControllerPanel").SetActive(false)),
@@ -86,6 +86,7 @@ public class PauseTests : World
             Assert.False(PausePanel.instance.TryToSaveGame());
             Escape();
             Assert.False(PausePanel.instance.PanelEnabled());
+            Assert.True(ErrorSounded);
             off();
             Host.Frame();
         }
@@ -109,7 +110,9 @@ public class PauseTests : World
         KickStarter.localVariables.localVars[9].val = 1;
         KickStarter.runtimeInventory.localItems.Add(KickStarter.runtimeInventory.localItems[0]);
         KickStarter.player.transform.position = new Vector3(2, -3, 0);
-        KickStarter.player.idleAnimSprite = "AntScared";
+        KickStarter.player.runAnimSprite = "AntScared";
+        Run(5.5f);
+        Assert.Equal("", KickStarter.player.idleAnimSprite);
         Get<AudioSource>("FatAntSnore").volume = 0.25f;
         AutoSave.SaveGame();
         Assert.Equal(0.25f, PlayerPrefs.GetFloat("CharacterSoundFatAnt_200"));
@@ -121,10 +124,16 @@ public class PauseTests : World
         Assert.Equal("1_LOCATION", Scene);
         Assert.True(GlobalVariables.GetBooleanValue(13));
         Assert.Equal(1, KickStarter.localVariables.localVars[9].val);
-        Assert.Equal(new[] { "Palka", "Vetka", "Palka" }, KickStarter.runtimeInventory.localItems.Select(i => i.label));
+        Assert.Equal(new[] { "Palka", "PugovkaBrown", "Vetka", "KrukNitka", "Palka" }, KickStarter.runtimeInventory.localItems.Select(i => i.label));
         Assert.Equal(new Vector3(2, -3, 0), KickStarter.player.transform.position);
-        Assert.Equal("AntScared", KickStarter.player.idleAnimSprite);
+        Assert.Equal("AntScared", KickStarter.player.runAnimSprite);
+        string frame = Get<SpriteRenderer>("AntSprite").sprite.name;
         Run(0.1f);
         Assert.Equal(0.25f, Get<AudioSource>("FatAntSnore").volume);
+        Assert.StartsWith("AntIdle_", Get<SpriteRenderer>("AntSprite").sprite.name);
+        Assert.NotEqual(frame, Get<SpriteRenderer>("AntSprite").sprite.name);
+        KickStarter.player.MoveToPoint(new Vector3(0, -3, 0));
+        Host.Frame();
+        Assert.StartsWith("AntWalkC_", Get<SpriteRenderer>("AntSprite").sprite.name);
     }
 }

@@ -1,6 +1,7 @@
 using AC;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Video;
 using Xunit;
 
 public class SceneTests : World
@@ -147,7 +148,7 @@ public class SceneHelperTests : World
         Assert.Contains(Host.Screen().Split('\n'), l => l.StartsWith("gui: label \"") && l.Contains(" fps)\""));
 
         Host.Send("CutscenePlayer", "PlayVideo");
-        Assert.True(Active("CutsceneVideo") && Active("Background"));
+        Assert.True(Active("CutsceneVideo") && Active("Background") && Get<VideoPlayer>("CutsceneVideo").isPlaying);
         Run(0.2f);
         Assert.False(Active("Background"));
         Host.Send("CutscenePlayer", "StopVideo");

@@ -187,9 +187,10 @@ namespace AC
             {
                 string[] parts = saved.Split(';');
                 KickStarter.player.transform.position = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), 0);
-                KickStarter.player.idleAnimSprite = parts[2];
-                KickStarter.player.walkAnimSprite = parts[3];
-                KickStarter.player.runAnimSprite = parts[4];
+                // An empty name was the animator's turn when saved; the player keeps its own name then.
+                if (parts[2] != "") KickStarter.player.idleAnimSprite = parts[2];
+                if (parts[3] != "") KickStarter.player.walkAnimSprite = parts[3];
+                if (parts[4] != "") KickStarter.player.runAnimSprite = parts[4];
             }
             pending = null;
         }

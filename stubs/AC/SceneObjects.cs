@@ -1,6 +1,7 @@
 // Replacement for the adventure-game toolkit's scene components: the player, hotspots, markers, action
 // lists, triggers and sounds.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Serialization;
@@ -8,11 +9,35 @@ using UnityEngine;
 
 namespace AC
 {
-    // Runs the steps the scene gives it.
+    // Runs the steps the scene gives it. A cutscene holds the game in GameState.Cutscene until its last
+    // step has run, and a step made by Wait holds the next one back that many seconds.
     public class ActionList : MonoBehaviour
     {
+        public bool isCutscene;
         public List<Action> actions = new List<Action>();
-        public void Interact() => actions.ToList().ForEach(a => a());
+
+        public void Interact()
+        {
+            if (isCutscene) StartCoroutine(RunCutscene());
+            else actions.ToList().ForEach(a => a());
+        }
+
+        public static Action Wait(float seconds) => new Delay { seconds = seconds }.Step;
+
+        private IEnumerator RunCutscene()
+        {
+            KickStarter.stateHandler.gameState = GameState.Cutscene;
+            foreach (Action step in actions.ToList())
+                if (step.Target is Delay delay) yield return new WaitForSeconds(delay.seconds);
+                else step();
+            KickStarter.stateHandler.gameState = GameState.Normal;
+        }
+
+        private class Delay
+        {
+            internal float seconds;
+            internal void Step() { }
+        }
     }
 
     public class ActionListAsset : ScriptableObject
@@ -73,6 +98,7 @@ namespace AC
 
     // Walks straight to its target and shows on spriteChild a blank sprite named
     // <animation>_<direction>_<frame> for its state; right-hand directions flip the left-hand sprites.
+    // While standing, an animation that spriteChild's animator plays shows until it ends.
     public class Player : MonoBehaviour
     {
         private const int Frames = 8;
@@ -136,7 +162,8 @@ namespace AC
             string animation = target.HasValue ? (isRunning ? runAnimSprite : walkAnimSprite) : idleAnimSprite;
             bool flipped = facing == CharDirection.Right || facing == CharDirection.UpRight || facing == CharDirection.DownRight;
             spriteChild.localScale = new Vector3(Mathf.Abs(spriteChild.localScale.x) * (flipped ? -1 : 1), spriteChild.localScale.y, spriteChild.localScale.z);
-            if (!string.IsNullOrEmpty(animation))
+            bool animatorPlays = spriteChild.GetComponent<Animator>() is Animator animator && !animator.GetCurrentAnimatorStateInfo(0).IsName("Empty");
+            if (!string.IsNullOrEmpty(animation) && (target.HasValue || !animatorPlays))
                 spriteChild.GetComponent<SpriteRenderer>().sprite = Blank(animation + "_" + Suffix(facing) + "_" + ((int)(animationTime * FramesPerSecond) % Frames).ToString("000"));
             AudioSource steps = soundChild.GetComponent<AudioSource>();
             if (target.HasValue && walkSound != null && (!steps.isPlaying || steps.clip != walkSound))

@@ -129,6 +129,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         internal virtual void Tick(float deltaTime) { }
+        internal virtual void Activated() { }
         internal virtual string Describe() => null;
     }
 

@@ -114,6 +114,7 @@ namespace UnityEngine
 
         internal static void Activate(GameObject go)
         {
+            foreach (Component c in go.components.Where(c => !(c is MonoBehaviour))) c.Activated();
             foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
                 if (go.activeInHierarchy) Wake(b);
             foreach (Transform child in go.transform.children.ToList())

@@ -224,12 +224,14 @@ namespace UnityEngine.Video
         }
     }
 
-    // Prepared a frame after Prepare; plays for the clip's length.
+    // Prepared a frame after Prepare; plays for the clip's length, from the start each time its object is
+    // enabled while playOnAwake.
     public class VideoPlayer : Behaviour
     {
         private int preparedAt = int.MaxValue;
         private float playTime = -1;
         public VideoClip clip { get; set; }
+        public bool playOnAwake { get; set; } = true;
         public bool isPrepared => Time.frameCount >= preparedAt;
         public bool isPlaying => playTime >= 0 && playTime < clip.length;
         public Texture texture { get; private set; }
@@ -241,6 +243,11 @@ namespace UnityEngine.Video
         }
 
         public void Play() => playTime = 0;
+
+        internal override void Activated()
+        {
+            if (playOnAwake) Play();
+        }
 
         internal override void Tick(float deltaTime)
         {
