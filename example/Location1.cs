@@ -101,7 +101,8 @@ public static partial class Scenes
         spider.GetComponent<SpriteRenderer>().sprite = Sprite("SPIDER_Idle_000");
         GameObject drop = Obj("SpiderDrop", null, typeof(SpriteRenderer));
         With(spider.GetComponent<SpiderDropSync>(), ("spiderSprite", spider.GetComponent<SpriteRenderer>()),
-            ("spiderAnimator", Animator(spider, new RuntimeAnimatorController().Add("SpiderDance1", 2f, Sprites("SpiderDance1_", 0, 23)).Add("SpiderDance3", 2f, Sprites("SpiderDance3_", 0, 23)))),
+            ("spiderAnimator", Animator(spider, new RuntimeAnimatorController().Add("SpiderIdle", 2f, Sprites("SPIDER_Idle_", 0, 23)).Add("SpiderIdleAgain", 2f, Sprites("SPIDER_Idle_", 0, 23))
+                .Add("SpiderDance1", 2f, Sprites("SpiderDance1_", 0, 23)).Add("SpiderDance3", 2f, Sprites("SpiderDance3_", 0, 23)).Loop("SpiderIdle", "SpiderDance1", "SpiderIdleAgain", "SpiderDance3"))),
             ("dropAnimator", Animator(drop, new RuntimeAnimatorController().Add("DropSpider0", 1f, Sprites("Drop0_", 0, 11)).Add("DropSpider1", 1f, Sprites("Drop1_", 0, 11)).Add("DropSpider3", 1f, Sprites("Drop3_", 0, 11)))));
 
         GameObject cutscene = Obj("CutsceneVideo", null, typeof(VideoPlayer));
@@ -210,11 +211,13 @@ public static partial class Scenes
 
         GameObject first = Ui("TutorialAnt", pages[0].transform, 960, 560, 400, 400, typeof(Image), typeof(TutorialAnimationFirst));
         GameObject firstSpeech = Ui("TutorialSpeech", first.transform, 1100, 700, 300, 150, typeof(Image));
+        firstSpeech.GetComponent<Image>().sprite = Sprite("TutorialSpeech");
         With(first.GetComponent<TutorialAnimationFirst>(), ("helpController", panel.GetComponent<HelpMessageController>()),
             ("animator", Animator(first, new RuntimeAnimatorController().Add("StartTutorial", 4.5f))), ("speech", firstSpeech),
             ("cursorHandSprite", Sprite("CursorHand")), ("cursorQuestionSprite", Sprite("CursorQuestion")));
         GameObject second = Ui("TutorialAnt2", pages[1].transform, 960, 560, 400, 400, typeof(Image), typeof(TutorialAnimationFirst2));
         GameObject secondSpeech = Ui("TutorialSpeech2", second.transform, 1100, 700, 300, 150, typeof(Image));
+        secondSpeech.GetComponent<Image>().sprite = Sprite("TutorialSpeech2");
         secondSpeech.SetActive(false);
         With(second.GetComponent<TutorialAnimationFirst2>(), ("speech", secondSpeech),
             ("animator", Animator(second, new RuntimeAnimatorController().Add("StartTutorial", 1.2f).Add("StartTutorialShield", 1.2f))));

@@ -219,6 +219,11 @@ public static partial class Scenes
         Toggle windowed = Toggle("WindowedToggle", s, "Windowed", 860, 520);
         Toggle lightUp = Toggle("LightUpToggle", s, "Light up", 1160, 520);
         var inputToggles = new List<Toggle> { Toggle("MouseToggle", s, "Mouse", 860, 410), Toggle("GamepadToggle", s, "Gamepad", 1160, 410) };
+        foreach (List<Toggle> toggles in new[] { cursorToggles, inputToggles })
+        {
+            var group = Obj("ToggleGroup", s, typeof(ToggleGroup)).GetComponent<ToggleGroup>();
+            toggles.ForEach(t => t.group = group);
+        }
         Label(s, "Resolution", 660, 320);
         var resolutions = Ui("ResolutionDropdown", s, 1060, 320, 300, 50, typeof(Image), typeof(Dropdown), typeof(Collider2D)).GetComponent<Dropdown>();
         Slider cursorSpeed = Slider("CursorSpeedSlider", s, "Cursor speed", 1060, 240, 10);
@@ -292,7 +297,6 @@ public static partial class Scenes
         }
         GameObject loading = Ui("LoadingCanvas", menu.transform, 960, 540, 1920, 1080, typeof(Canvas), typeof(Image));
         Label(loading.transform, "Loading", 960, 100);
-        loading.SetActive(false);
         AudioClip rallaVikSound = Clip("RallaVikLogoSound", 4), antVentorSound = Clip("AntVentorLogoSound", 3);
         With(menu.GetComponent<MainMenuController>(), ("mainCanvas", mainCanvas.GetComponent<Canvas>()), ("loadingCanvas", loading.GetComponent<Canvas>()),
             ("rallavikLogo", LogoAnimator("RallaVikLogo", "ShowRallaVikLogo", 4.167f, true)), ("antventorLogo", LogoAnimator("AntVentorLogo", "ShowAntVentorLogo", 3.321f, false)),

@@ -7,10 +7,17 @@ public class ActiveZone : MonoBehaviour
 {
     [SerializeField] private SpriteRenderer zoneRenderer;
 
+    private static bool? activeZoneEnabled;
+
+    // Read from PlayerPrefs once and written through, so clearing PlayerPrefs leaves the setting as shown.
     public static bool ActiveZoneEnabled
     {
-        get => PlayerPrefs.GetInt("ActiveZoneEnabled", 1) == 1;
-        set => PlayerPrefs.SetInt("ActiveZoneEnabled", value ? 1 : 0);
+        get => activeZoneEnabled ??= PlayerPrefs.GetInt("ActiveZoneEnabled", 1) == 1;
+        set
+        {
+            activeZoneEnabled = value;
+            PlayerPrefs.SetInt("ActiveZoneEnabled", value ? 1 : 0);
+        }
     }
 
     private void Update()

@@ -34,6 +34,7 @@ public class BootTests : World
         Run(11.7f);
         Assert.False(PausePanel.instance.PanelEnabled());
         Assert.True(Active("LoadingCanvas"));
+        Assert.Contains(Host.Screen().Split('\n'), l => l.StartsWith("MainMenu/LoadingCanvas/") && l.Contains(" alpha 0."));
         Run(1.5f);
         Assert.Equal("1_LOCATION", Scene);
         Assert.True(GlobalVariables.GetBooleanValue(11));

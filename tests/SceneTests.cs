@@ -96,10 +96,11 @@ public class SceneHelperTests : World
     public void J17_TheSceneHelpersDriveTheirObjects()
     {
         Play();
-        Assert.True(State("SpiderDrop", "DropSpider0"));
-        Get<Animator>("Spider").SetTrigger("SpiderDance1");
-        Host.Frame();
-        Assert.True(State("SpiderDrop", "DropSpider1"));
+        foreach (string drop in new[] { "DropSpider1", "DropSpider3", "DropSpider0" })
+        {
+            for (int i = 0; i < 150 && !State("SpiderDrop", drop); i++) Host.Frame();
+            Assert.StartsWith(drop.Replace("Spider", ""), Get<SpriteRenderer>("SpiderDrop").sprite.name);
+        }
 
         Hotspot kuchka = Get<Hotspot>("Kuchka2");
         Assert.True(kuchka.invButtons[0].isDisabled);
@@ -140,11 +141,12 @@ public class SceneHelperTests : World
         Host.Press("Hint");
         Run(0.6f);
         Assert.Equal(Get<Renderer>("HintContent").sortingOrder + 1, Get<Renderer>("HintTimer").sortingOrder);
-        Screen.SetResolution(1024, 768, false);
+        Get<Dropdown>("ResolutionDropdown").value = 0;
         Host.Frame();
         Assert.Equal(11f, Camera.main.orthographicSize);
-        Screen.SetResolution(1920, 1080, true);
+        Get<Dropdown>("ResolutionDropdown").value = 7;
         Host.Frame();
+        Assert.Equal(9f, Camera.main.orthographicSize);
         Assert.Contains(Host.Screen().Split('\n'), l => l.StartsWith("gui: label \"") && l.Contains(" fps)\""));
 
         Host.Send("CutscenePlayer", "PlayVideo");

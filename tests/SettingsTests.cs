@@ -45,6 +45,9 @@ public class SettingsTests : World
 
         Get<Toggle>("CursorSize3").isOn = true;
         Assert.Equal(2, PausePanel.CursorSizeIndex);
+        Assert.False(Get<Toggle>("CursorSize1").isOn || Get<Toggle>("CursorSize2").isOn);
+        Get<Toggle>("CursorSize3").isOn = false;
+        Assert.True(Get<Toggle>("CursorSize3").isOn);
         Assert.Equal(0.05f, KickStarter.cursorManager.walkIcon.size);
         Assert.Equal(38.4f, Cursor.rectTransform.sizeDelta.x, 3);
         Get<Toggle>("WindowedToggle").isOn = true;
@@ -55,19 +58,30 @@ public class SettingsTests : World
         Assert.Equal(7f, KickStarter.playerInput.cursorMoveSpeed);
 
         var resolutions = Get<Dropdown>("ResolutionDropdown");
-        Assert.Equal(new[] { "1280 x 720", "1280 x 800", "1366 x 768", "1440 x 900", "1600 x 900", "1680 x 1050", "1920 x 1080" }, resolutions.options.Select(o => o.text));
-        resolutions.value = 2;
+        Assert.Equal(new[] { "1024 x 576", "1280 x 720", "1280 x 800", "1366 x 768", "1440 x 900", "1600 x 900", "1680 x 1050", "1920 x 1080" }, resolutions.options.Select(o => o.text));
+        resolutions.value = 3;
         Assert.Equal((1366, 768), (Screen.width, Screen.height));
 
         KickStarter.settingsManager.inputMethod = InputMethod.MouseAndKeyboard;
-        PausePanel.instance.togglesInput[1].isOn = false;
-        PausePanel.instance.togglesInput[1].isOn = true;
+        PausePanel.instance.togglesInput[0].isOn = true;
+        Assert.False(PausePanel.instance.togglesInput[1].isOn);
         Assert.True(Active("ConfirmControllerPanel"));
         Run(5.1f);
         Assert.Equal("5", Get<Text>("Timer").text);
         Run(5.5f);
         Assert.False(Active("ConfirmControllerPanel"));
         Assert.True(PausePanel.instance.togglesInput[0].isOn);
+
+        Get<Button>("NewGameButton").onClick.Invoke();
+        Run(5.2f);
+        for (int i = 0; i < 3; i++)
+        {
+            Host.Press("Space");
+            Run(0.5f);
+        }
+        Assert.Equal("1_LOCATION", Scene);
+        Assert.False(Get<SpriteRenderer>("ZoneLight").enabled);
+        Assert.False(Get<Toggle>("LightUpToggle").isOn);
     }
 
     [Fact]
@@ -85,8 +99,8 @@ public class SettingsTests : World
             new[] { table.GetFont(0, false), table.GetFont(6, true), table.GetFont(7, true), table.GetFont(10, false), table.GetFont(12, false) }.Select(f => f.name));
 
         PlayerPrefs.DeleteKey("LanguageIndex");
+        System.Globalization.CultureInfo.CurrentUICulture = System.Globalization.CultureInfo.GetCultureInfo("de-DE");
         Scenes.Load(data);
-        Application.systemLanguage = SystemLanguage.German;
         Host.Frame();
         Assert.Equal(3, PausePanel.LanguageIndex);
         Assert.Equal("German", Get<Text>("LanguageName").text);

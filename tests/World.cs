@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -41,6 +42,8 @@ public abstract class World : IDisposable
         typeof(PlayerJumpAnimation).GetField("jumpWithFallAfter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 8);
         MainMenuController.shouldStartNewGame = ShowInventoryHelper.isInventoryVisible = false;
         AntHintsManager.canShowHint = AntSpeech.canShowSpeech = true;
+        typeof(ActiveZone).GetField("activeZoneEnabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo("en-US");
         Scenes.Load(data);
         if (frame) Host.Frame();
     }

@@ -273,7 +273,9 @@ namespace UnityEngine
             Cursor.lockState = CursorLockMode.None;
             Cursor.texture = null;
             Application.persistentDataPath = persistentDataPath;
-            Application.systemLanguage = SystemLanguage.English;
+            // The machine's UI language by its English name, e.g. "Chinese (Simplified)" for ChineseSimplified.
+            CultureInfo culture = CultureInfo.CurrentUICulture.IsNeutralCulture ? CultureInfo.CurrentUICulture : CultureInfo.CurrentUICulture.Parent;
+            Application.systemLanguage = Enum.TryParse(new string(culture.EnglishName.Where(char.IsLetter).ToArray()), out SystemLanguage language) ? language : SystemLanguage.Unknown;
             PlayerPrefs.values = null;
             SceneManager.Reset();
             Social.Active = null;
@@ -344,7 +346,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             SetResolution(1920, 1080, true);
-            resolutions = new[] { (800, 600), (1024, 768), (1152, 864), (1280, 720), (1280, 800), (1280, 1024), (1366, 768), (1440, 900), (1600, 900), (1680, 1050), (1920, 1080) }
+            resolutions = new[] { (800, 600), (1024, 576), (1024, 768), (1152, 864), (1280, 720), (1280, 800), (1280, 1024), (1366, 768), (1440, 900), (1600, 900), (1680, 1050), (1920, 1080) }
                 .Select(r => new Resolution { width = r.Item1, height = r.Item2 }).ToArray();
         }
 

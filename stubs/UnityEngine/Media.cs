@@ -77,6 +77,7 @@ namespace UnityEngine
     {
         public float orthographicSize { get; set; } = 5f;
         public static Camera main => Object.FindObjectOfType<Camera>();
+        internal override string Describe() => "camera size " + orthographicSize;
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
@@ -98,13 +99,24 @@ namespace UnityEngine
             Box.x < other.Box.x + other.Box.width && other.Box.x < Box.x + Box.width && Box.y < other.Box.y + other.Box.height && other.Box.y < Box.y + Box.height;
     }
 
-    // Scene data: each trigger's state lasts its clip's length and may show a list of sprites in turn.
+    // Scene data: each trigger's state lasts its clip's length and may show a list of sprites in turn; a
+    // looping sequence of states starts by itself.
     public class RuntimeAnimatorController : Object
     {
         internal readonly Dictionary<string, (float length, Sprite[] sprites)> states = new Dictionary<string, (float, Sprite[])>();
+        internal readonly Dictionary<string, string> next = new Dictionary<string, string>();
+        internal string entry = "Empty";
+
         public RuntimeAnimatorController Add(string trigger, float length, params Sprite[] sprites)
         {
             states[trigger] = (length, sprites);
+            return this;
+        }
+
+        public RuntimeAnimatorController Loop(params string[] order)
+        {
+            entry = order[0];
+            for (int i = 0; i < order.Length; i++) next[order[i]] = order[(i + 1) % order.Length];
             return this;
         }
     }
@@ -127,7 +139,8 @@ namespace UnityEngine
             set
             {
                 controller = value;
-                state = "Empty";
+                state = value?.entry ?? "Empty";
+                stateTime = 0;
             }
         }
 
@@ -149,7 +162,9 @@ namespace UnityEngine
             SpriteRenderer renderer = GetComponent<SpriteRenderer>();
             if (renderer != null && sprites.Length > 0)
                 renderer.sprite = sprites[Math.Min(sprites.Length - 1, (int)(stateTime / length * sprites.Length))];
-            if (stateTime >= length) state = "Empty";
+            if (stateTime < length) return;
+            state = controller.next.GetValueOrDefault(state, "Empty");
+            stateTime = 0;
         }
 
         internal override string Describe() => state == "Empty" ? null : "animator " + state;

@@ -168,20 +168,43 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) => onClick.Invoke();
     }
 
+    // Turning one of its toggles on turns the others off; the one that is on stays on unless allowSwitchOff.
+    public class ToggleGroup : MonoBehaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
+        public bool allowSwitchOff { get; set; }
+    }
+
     public class Toggle : Selectable, IPointerClickHandler
     {
         private bool on;
         public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
+        private ToggleGroup toggleGroup;
+
+        public ToggleGroup group
+        {
+            get => toggleGroup;
+            set
+            {
+                toggleGroup?.toggles.Remove(this);
+                toggleGroup = value;
+                value?.toggles.Add(this);
+            }
+        }
 
         public bool isOn
         {
             get => on;
-            set
-            {
-                if (on == value) return;
-                on = value;
-                onValueChanged.Invoke(value);
-            }
+            set => Set(value, false);
+        }
+
+        private void Set(bool value, bool byGroup)
+        {
+            if (on == value || (!value && !byGroup && group != null && !group.allowSwitchOff)) return;
+            on = value;
+            if (value && group != null)
+                foreach (Toggle other in group.toggles.Where(t => t != this)) other.Set(false, true);
+            onValueChanged.Invoke(value);
         }
 
         public void OnPointerClick(PointerEventData eventData) => isOn = !isOn;
