@@ -168,11 +168,11 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) => onClick.Invoke();
     }
 
-    // Turning one of its toggles on turns the others off; the one that is on stays on unless allowSwitchOff.
+    // Turning one of its toggles on turns the others off; the one that is on stays on (allowSwitchOff off,
+    // as the scenes' groups have it).
     public class ToggleGroup : MonoBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get; set; }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -200,7 +200,7 @@ namespace UnityEngine.UI
 
         private void Set(bool value, bool byGroup)
         {
-            if (on == value || (!value && !byGroup && group != null && !group.allowSwitchOff)) return;
+            if (on == value || (!value && !byGroup && group != null)) return;
             on = value;
             if (value && group != null)
                 foreach (Toggle other in group.toggles.Where(t => t != this)) other.Set(false, true);
