@@ -106,11 +106,12 @@ public static partial class Scenes
             ("dropAnimator", Animator(drop, new RuntimeAnimatorController().Add("DropSpider0", 1f, Sprites("Drop0_", 0, 11)).Add("DropSpider1", 1f, Sprites("Drop1_", 0, 11)).Add("DropSpider3", 1f, Sprites("Drop3_", 0, 11)))));
 
         GameObject cutscene = Obj("CutsceneVideo", null, typeof(VideoPlayer));
-        cutscene.GetComponent<VideoPlayer>().clip = new VideoClip("WardenCutscene", 10);
+        var wardenVideo = new VideoClip("WardenCutscene", 10);
+        cutscene.GetComponent<VideoPlayer>().clip = wardenVideo;
         cutscene.SetActive(false);
         GameObject cutscenePlayer = Obj("CutscenePlayer", null, typeof(CustomVideoPlayer));
         With(cutscenePlayer.GetComponent<CustomVideoPlayer>(), ("videoplayerObject", cutscene), ("offWhileVideoPlaying", background.gameObject));
-        ActionList wardenCutscene = List("WardenCutscene", null, () => cutscenePlayer.SendMessage("PlayVideo"), ActionList.Wait(10), () => cutscenePlayer.SendMessage("StopVideo"));
+        ActionList wardenCutscene = List("WardenCutscene", null, () => cutscenePlayer.SendMessage("PlayVideo"), ActionList.Wait((float)wardenVideo.length), () => cutscenePlayer.SendMessage("StopVideo"));
         wardenCutscene.isCutscene = true;
         GameObject warden = Hotspot("Warden", 8, 0, wardenCutscene);
         warden.AddComponent<WardenDistracted>();
