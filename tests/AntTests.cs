@@ -146,11 +146,13 @@ public class AntTests : World
             Assert.Equal("AntIdle", Ant.idleAnimSprite);
         }
         Assert.Equal(idles.OrderBy(t => t), played.OrderBy(t => t));
-        Run(15.1f);
-        Run(0.6f);
+        Run(5.1f);
         Host.Press("InteractionA");
         Assert.Equal("AntIdle", Ant.idleAnimSprite);
         Assert.False(Get<AudioSource>("AntIdleSound").isPlaying);
+        Ant.Halt();
+        Run(0.2f);
+        Assert.StartsWith("AntIdle_", Get<SpriteRenderer>("AntSprite").sprite.name);
 
         Ant.Halt();
         KickStarter.playerInput.SetXBoxCursorPosition(new Vector2(600, 360));

@@ -98,7 +98,8 @@ namespace AC
 
     // Walks straight to its target and shows on spriteChild a blank sprite named
     // <animation>_<direction>_<frame> for its state; right-hand directions flip the left-hand sprites.
-    // While standing, an animation that spriteChild's animator plays shows until it ends.
+    // While standing, an animation that spriteChild's animator began while the idle name was set
+    // (an action list's own) shows until it ends; one begun while it was empty gives way once it is set.
     public class Player : MonoBehaviour
     {
         private const int Frames = 8;
@@ -114,6 +115,8 @@ namespace AC
         private CharDirection facing = CharDirection.Left;
         private bool directionLocked;
         private float animationTime;
+        private int? animatorState;
+        private bool stateHeld;
         private (Vector3 position, string idle, string walk, string run, float walkSpeed, float runSpeed, AudioClip walkSound) start;
 
         private void Awake() => start = (transform.position, idleAnimSprite, walkAnimSprite, runAnimSprite, walkSpeedScale, runSpeedScale, walkSound);
@@ -162,7 +165,9 @@ namespace AC
             string animation = target.HasValue ? (isRunning ? runAnimSprite : walkAnimSprite) : idleAnimSprite;
             bool flipped = facing == CharDirection.Right || facing == CharDirection.UpRight || facing == CharDirection.DownRight;
             spriteChild.localScale = new Vector3(Mathf.Abs(spriteChild.localScale.x) * (flipped ? -1 : 1), spriteChild.localScale.y, spriteChild.localScale.z);
-            bool animatorPlays = spriteChild.GetComponent<Animator>() is Animator animator && !animator.GetCurrentAnimatorStateInfo(0).IsName("Empty");
+            AnimatorStateInfo? state = spriteChild.GetComponent<Animator>() is Animator animator ? animator.GetCurrentAnimatorStateInfo(0) : null;
+            if (state?.shortNameHash != animatorState) (animatorState, stateHeld) = (state?.shortNameHash, !string.IsNullOrEmpty(idleAnimSprite));
+            bool animatorPlays = stateHeld && !state.Value.IsName("Empty");
             if (!string.IsNullOrEmpty(animation) && (target.HasValue || !animatorPlays))
                 spriteChild.GetComponent<SpriteRenderer>().sprite = Blank(animation + "_" + Suffix(facing) + "_" + ((int)(animationTime * FramesPerSecond) % Frames).ToString("000"));
             AudioSource steps = soundChild.GetComponent<AudioSource>();

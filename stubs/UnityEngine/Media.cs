@@ -125,6 +125,7 @@ namespace UnityEngine
     {
         internal string state;
         public bool IsName(string name) => state == name;
+        public int shortNameHash => state.GetHashCode();
     }
 
     public class Animator : Behaviour
