@@ -67,8 +67,9 @@ public static partial class Scenes
         flea.transform.position = new Vector3(3, 2, 0);
         var fleaSprite = flea.GetComponent<SpriteRenderer>();
         fleaSprite.sprite = Sprite("Flea_hiccups_000");
+        Animator(flea, new RuntimeAnimatorController().Add("FleaHiccups", 2f, Sprites("Flea_hiccups_", 0, 3)).Loop("FleaHiccups"));
         var hiccups = flea.GetComponent<AudioSource>();
-        hiccups.clip = Clip("FleaHiccups", 0.5f);
+        hiccups.clip = Clip("FleaHiccups", 0.3f);
         hiccups.volume = 0.8f;
         Highlight(Hotspot("FleaHotspot", 3, 2, List("LookAtFlea", null, () => ant.SendMessage("ShowSpeech", 3))), "Vetka", "FleaStopHiccups", fleaSprite);
         GameObject vata = Obj("VataSound", flea.transform, typeof(AudioSource), typeof(Sound));

@@ -150,6 +150,8 @@ public class AntHintsManager : MonoBehaviour
         {
             hintsToRemove.Add(allHints[20]);
         }
+
+        InitAvailableHint();
     }
 
     
@@ -227,12 +229,12 @@ public class AntHintsManager : MonoBehaviour
             ShouldShowNextHint = true;
         }
 
-        if (ShouldShowNextHint)
+        // With every hint used, the timer shows instead.
+        if (ShouldShowNextHint && availableHints.Count > 0)
         {
             yield return new WaitForSeconds(0.5f);
 
             hintContent.gameObject.SetActive(false);
-            // Throws if every hint has been used, since availableHints is then empty.
             hintContent.sprite = availableHints[0].hintSprite;
             hintContent.transform.localScale = Vector3.zero;
             hintAnimator.runtimeAnimatorController = hintAnimatorController;

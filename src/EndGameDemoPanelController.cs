@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -11,6 +12,7 @@ public class EndGameDemoPanelController : MonoBehaviour
     private GameObject panel;
     [SerializeField]
     private int delayInMinutes;
+    private UnityAction<Scene, Scene> onActiveSceneChanged;
 
     public EndGameDemoPanelController()
     {
@@ -18,9 +20,8 @@ public class EndGameDemoPanelController : MonoBehaviour
 
     private void Awake()
     {
-        // The handler is never removed, so it keeps firing on every later scene change for as long
-        // as the event holds it.
-        SceneManager.activeSceneChanged += (_, x) => 
+        // The handler is removed when this controller is destroyed.
+        SceneManager.activeSceneChanged += onActiveSceneChanged = (_, x) =>
         {
             if (x.name == "MainMenu" || x.name == "IntroVideo")
             {
@@ -30,6 +31,11 @@ public class EndGameDemoPanelController : MonoBehaviour
                 StartCoroutine(Process());
             }
         };
+    }
+
+    private void OnDestroy()
+    {
+        SceneManager.activeSceneChanged -= onActiveSceneChanged;
     }
 
     private System.Collections.IEnumerator Process()

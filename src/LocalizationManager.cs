@@ -1,5 +1,6 @@
 using AC;
 using UnityEngine;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -37,10 +38,11 @@ public class LocalizationManager : MonoBehaviour
             {
                 string languageString = line.Split(';')[0];
 
-                if (CompareLocalizedStrings(languageString, source))
+                // A line with no columns, such as the blank one after the last, holds no translation.
+                if (line.Contains(';') && CompareLocalizedStrings(languageString, source))
                 {
-                    // Throws if a matching line has fewer columns than the language index needs.
-                    string resultString = line.Split(';')[PausePanel.LanguageIndex + 1];
+                    // A missing column falls back to English, as an empty one does.
+                    string resultString = line.Split(';').ElementAtOrDefault(PausePanel.LanguageIndex + 1);
                     return (!string.IsNullOrEmpty(resultString) ? resultString : line.Split(';')[1]);
                 }
             }

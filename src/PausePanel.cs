@@ -76,9 +76,10 @@ public class PausePanel : MonoBehaviour
     [SerializeField] private Slider cursorSpeedSlider;
     [Header("Ant")]
     [SerializeField] private List<Image> antParts;
-    private List<Sound> sounds;
+    private List<Sound> sounds = new List<Sound>();
     private bool initialization;
     private bool processing;
+    private Texture2D cursorTexture;
     public static PausePanel instance;
 
     private void Awake()
@@ -244,7 +245,8 @@ public class PausePanel : MonoBehaviour
         toggleLightUp.isOn = ActiveZone.ActiveZoneEnabled;
         toggleLightUp.onValueChanged.Invoke(ActiveZone.ActiveZoneEnabled);
 
-        CursorInputMethod = 1;
+        // A first run starts with the gamepad; a saved choice is kept.
+        CursorInputMethod = PlayerPrefs.GetInt("CursorInputMethod", 1);
         foreach (var item in togglesInput)
         {
             item.onValueChanged.AddListener((arg0) =>
@@ -252,7 +254,7 @@ public class PausePanel : MonoBehaviour
                 if (!arg0)
                     return;
 
-                CursorInputMethod = 1;
+                CursorInputMethod = togglesInput.IndexOf(item);
                 if (CursorInputMethod == 0)
                 {
                     PlayOnClickSound(false, 0);
@@ -513,6 +515,10 @@ public class PausePanel : MonoBehaviour
         Cursor.visible = true;
         Cursor.lockState = CursorLockMode.None;
         Cursor.SetCursor(tex, Vector2.zero, CursorMode.Auto);
+        // The texture made for the cursor before is shown no more.
+        if (cursorTexture != null)
+            Destroy(cursorTexture);
+        cursorTexture = tex;
     }
 
     public bool TryToSaveGame()

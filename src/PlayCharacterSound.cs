@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Plays characterSound every frame the renderer is enabled and shows the sprite named frameName,
-/// and persists the volume per frameName in PlayerPrefs.
+/// Plays characterSound each time the renderer, enabled, comes to show the sprite named frameName,
+/// and persists the volume and whether it is muted per frameName in PlayerPrefs.
 /// </summary>
 public class PlayCharacterSound : MonoBehaviour
 {
@@ -14,6 +14,8 @@ public class PlayCharacterSound : MonoBehaviour
     [SerializeField]
     private string frameName;
     private float cachedVolume;
+    // Kept apart from the volume, which the SFX setting may also bring to zero.
+    private bool muted;
 
     private void OnEnable()
     {
@@ -37,11 +39,12 @@ public class PlayCharacterSound : MonoBehaviour
         {
             characterSound.volume = PlayerPrefs.GetFloat("CharacterSound" + frameName);
         }
+        muted = PlayerPrefs.GetInt("CharacterSound" + frameName + "Muted", characterSound.volume == 0 ? 1 : 0) == 1;
 
         while (true)
         {
-            // Play restarts the clip each frame while the matching sprite stays shown; only a
-            // frame change away and back ends the wait.
+            // The clip plays once while the matching sprite stays shown; a frame change away and
+            // back plays it again.
             while (character.sprite == null || !character.enabled || character.sprite.name != frameName)
             {
                 yield return null;
@@ -49,26 +52,33 @@ public class PlayCharacterSound : MonoBehaviour
             characterSound.Play();
 
             yield return null;
+            while (character.sprite != null && character.enabled && character.sprite.name == frameName)
+            {
+                yield return null;
+            }
         }
     }
 
     private void ChangeVolumeState()
     {
-        characterSound.volume = characterSound.volume == 0 ? PausePanel.SFXVolume * cachedVolume : 0;
+        characterSound.volume = muted ? PausePanel.SFXVolume * cachedVolume : 0;
+        muted = !muted;
     }
     private void EnableVolume()
     {
         characterSound.volume = PausePanel.SFXVolume * cachedVolume;
+        muted = false;
     }
     private void DisableVolume()
     {
         characterSound.volume = 0;
+        muted = true;
     }
     public void OnSFXVolumeChanged()
     {
         // A muted source stays muted; otherwise it takes the global SFX volume without
         // cachedVolume.
-        characterSound.volume = characterSound.volume == 0 ? 0 : PausePanel.SFXVolume;
+        characterSound.volume = muted ? 0 : PausePanel.SFXVolume;
         OnGameSaved();
     }
 
@@ -77,5 +87,6 @@ public class PlayCharacterSound : MonoBehaviour
     {
         PlayerPrefs.SetFloat("CharacterSound" + frameName, characterSound.volume);
         PlayerPrefs.SetInt("CharacterSound" + frameName + "Saved", 1);
+        PlayerPrefs.SetInt("CharacterSound" + frameName + "Muted", muted ? 1 : 0);
     }
 }

@@ -21,6 +21,7 @@ public class PlayerMoveAnimation : MonoBehaviour
     private ActionList waitUntilFinishInteraction;
 
     private bool isMoving = false;
+    private bool isFalling = false;
 
     private void Awake()
     {
@@ -37,8 +38,8 @@ public class PlayerMoveAnimation : MonoBehaviour
     
     void Update()
     {
-        // Starts one fall check per movement; stopping on arrival cancels a check still waiting or
-        // a fall in progress.
+        // Starts one fall check per movement; stopping cancels a check still waiting, but a fall in
+        // progress runs on to restore the player.
         if(KickStarter.player.IsMovingAlongPath())
         {
             if(!isMoving)
@@ -50,7 +51,8 @@ public class PlayerMoveAnimation : MonoBehaviour
         else
         {
             isMoving = false;
-            StopAllCoroutines();
+            if (!isFalling)
+                StopAllCoroutines();
         }
     }
     IEnumerator AntFall()
@@ -81,6 +83,7 @@ public class PlayerMoveAnimation : MonoBehaviour
                 KickStarter.player.runAnimSprite = string.Empty;
                 cachedAudioSource.enabled = false;
                 GlobalVariables.SetBooleanValue(22, true, true);
+                isFalling = true;
                 // Boolean 22 marks the fall while the ActionList runs, and is cleared when the
                 // saved values come back.
                 waitUntilFinishInteraction.Interact();
@@ -101,6 +104,7 @@ public class PlayerMoveAnimation : MonoBehaviour
                 KickStarter.player.isRunning = isRunning;
                 cachedAudioSource.enabled = true;
                 GlobalVariables.SetBooleanValue(22, false, true);
+                isFalling = false;
             }
         }
     }

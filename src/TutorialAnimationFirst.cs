@@ -20,6 +20,7 @@ public class TutorialAnimationFirst : MonoBehaviour, IPointerClickHandler, IPoin
 	private Sprite cursorQuestionSprite;
 	private bool interactable;
 	private bool overButton;
+	private Texture2D cursorTexture;
 
 	public void OnPointerClick(PointerEventData eventData)
 	{
@@ -111,5 +112,11 @@ public class TutorialAnimationFirst : MonoBehaviour, IPointerClickHandler, IPoin
 		texture2D.Apply();
 		Cursor.visible = true;
 		Cursor.SetCursor(texture2D, Vector2.zero, CursorMode.Auto);
+		// The texture made for the cursor before is shown no more.
+		if (this.cursorTexture != null)
+		{
+			UnityEngine.Object.Destroy(this.cursorTexture);
+		}
+		this.cursorTexture = texture2D;
 	}
 }

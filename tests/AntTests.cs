@@ -54,6 +54,9 @@ public class AntTests : World
         Assert.Equal(0f, Get<AudioSource>("FatAntSnore").volume);
         Host.Send("FatAntSnore", "ChangeVolumeState");
         Assert.Equal(PausePanel.SFXVolume, Get<AudioSource>("FatAntSnore").volume);
+        Get<UnityEngine.UI.Slider>("SFXSlider").value = 0;
+        Get<UnityEngine.UI.Slider>("SFXSlider").value = 0.5f;
+        Assert.Equal(0.5f, Get<AudioSource>("FatAntSnore").volume);
 
         Host.Send("Inventory", "PlayInventorySound", "1");
         Assert.Equal("ItemCombine", Get<AudioSource>("InventorySound").clip.name);
@@ -74,6 +77,14 @@ public class AntTests : World
         Run(4f);
         Assert.Equal(1, PlayerPrefs.GetInt("AntHaveVata"));
         Assert.Equal(PausePanel.SFXVolume / 4 * PausePanel.SFXVolume, Get<AudioSource>("Flea").volume, 3);
+        SpriteRenderer flea = Get<SpriteRenderer>("Flea");
+        for (int i = 0; i < 90 && flea.sprite.name == "Flea_hiccups_000"; i++) Host.Frame();
+        for (int i = 0; i < 90 && flea.sprite.name != "Flea_hiccups_000"; i++) Host.Frame();
+        Host.Frame();
+        Assert.True(Get<AudioSource>("Flea").isPlaying);
+        Run(0.4f);
+        Assert.Equal("Flea_hiccups_000", flea.sprite.name);
+        Assert.False(Get<AudioSource>("Flea").isPlaying);
 
         Restart();
         Play();
@@ -104,6 +115,14 @@ public class AntTests : World
         Assert.Equal((1f, "AntWalkC"), (Ant.walkSpeedScale, Ant.walkAnimSprite));
         Assert.False(GlobalVariables.GetBooleanValue(22));
         Assert.Equal(1, (int)Field(SteamAntVentor.Instance, "m_nTotalClumsyCount"));
+        Ant.Halt();
+        Run(0.1f);
+        Ant.MoveToPoint(new Vector3(20, -3, 0));
+        Run(2.1f);
+        Ant.Halt();
+        Run(2.5f);
+        Assert.Equal((1f, "AntWalkC"), (Ant.walkSpeedScale, Ant.walkAnimSprite));
+        Assert.False(GlobalVariables.GetBooleanValue(22));
         typeof(UnityEngine.Random).GetField("rng", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new System.Random());
         GlobalVariables.SetBooleanValue(23, true);
         Ant.Halt();
@@ -117,7 +136,7 @@ public class AntTests : World
             Run(jump < 8 ? 1.9f : 3.4f);
         }
         Assert.False(GlobalVariables.GetBooleanValue(14));
-        Assert.Equal(2, (int)Field(SteamAntVentor.Instance, "m_nTotalClumsyCount"));
+        Assert.Equal(3, (int)Field(SteamAntVentor.Instance, "m_nTotalClumsyCount"));
         Assert.Equal("AntIdle", Ant.idleAnimSprite);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using AC;
 using UnityEngine;
 using Xunit;
@@ -48,6 +49,12 @@ public class HintTests : World
         Restart();
         Play();
         Assert.Equal("Hint01", ShownHint());
+
+        foreach (int hint in Enumerable.Range(1, 20).Concat(new[] { 7, 7, 33, 33 })) Host.Send("Ant", "RemoveHint", hint.ToString());
+        CooldownOver();
+        Host.Press("Hint");
+        Run(0.6f);
+        Assert.Equal("HintTimeBackground", Active("HintContent") ? Bubble.sprite.name : null);
     }
 
     [Fact]

@@ -62,15 +62,17 @@ public class SettingsTests : World
         resolutions.value = 3;
         Assert.Equal((1366, 768), (Screen.width, Screen.height));
 
-        KickStarter.settingsManager.inputMethod = InputMethod.MouseAndKeyboard;
         PausePanel.instance.togglesInput[0].isOn = true;
-        Assert.False(PausePanel.instance.togglesInput[1].isOn);
+        Assert.Equal((InputMethod.MouseAndKeyboard, 0), (KickStarter.settingsManager.inputMethod, PausePanel.CursorInputMethod));
+        Assert.False(Active("Cursor"));
+        PausePanel.instance.togglesInput[1].isOn = true;
         Assert.True(Active("ConfirmControllerPanel"));
         Run(5.1f);
         Assert.Equal("5", Get<Text>("Timer").text);
         Run(5.5f);
         Assert.False(Active("ConfirmControllerPanel"));
         Assert.True(PausePanel.instance.togglesInput[0].isOn);
+        Assert.Equal(InputMethod.MouseAndKeyboard, KickStarter.settingsManager.inputMethod);
 
         Get<Button>("NewGameButton").onClick.Invoke();
         Run(5.2f);
@@ -82,6 +84,11 @@ public class SettingsTests : World
         Assert.Equal("1_LOCATION", Scene);
         Assert.False(Get<SpriteRenderer>("ZoneLight").enabled);
         Assert.False(Get<Toggle>("LightUpToggle").isOn);
+
+        Restart();
+        Run(1f);
+        Assert.Equal(InputMethod.MouseAndKeyboard, KickStarter.settingsManager.inputMethod);
+        Assert.False(Logged("KickStarter not initiaized"));
     }
 
     [Fact]
@@ -95,6 +102,7 @@ public class SettingsTests : World
         PausePanel.LanguageIndex = 1;
         Assert.Equal("Every ant in the colony carries, digs and builds.", table.GetLocalizedString("Subtitles2"));
         Assert.Equal("Not in the table", table.GetLocalizedString("Not in the table"));
+        Assert.Equal("...", table.GetLocalizedString("..."));
         Assert.Equal(new[] { "AntFont", "MyriadPro", "CJKFont", "CJKFont", "AntFont" },
             new[] { table.GetFont(0, false), table.GetFont(6, true), table.GetFont(7, true), table.GetFont(10, false), table.GetFont(12, false) }.Select(f => f.name));
 

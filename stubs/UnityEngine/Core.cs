@@ -36,6 +36,12 @@ namespace UnityEngine
             root.gameObject.kept = true;
         }
 
+        // The game destroys only textures it made.
+        public static void Destroy(Object obj)
+        {
+            if ((object)obj != null) obj.destroyed = true;
+        }
+
         public static Object FindObjectOfType(Type type) => Host.Live().SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => Host.Live().SelectMany(g => g.components).OfType<T>().ToArray();

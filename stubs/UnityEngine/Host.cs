@@ -135,6 +135,7 @@ namespace UnityEngine
         internal static void DestroyNow(GameObject go)
         {
             if (go.activeInHierarchy) Deactivate(go);
+            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList()) b.Message("OnDestroy");
             foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
             go.transform.parent = null;
             go.destroyed = true;
