@@ -468,6 +468,8 @@ public class PausePanel : MonoBehaviour
             Singleton<CustomGamepadController>.Instance.Hide();
 
             StopAllCoroutines();
+            // A panel swap stopped halfway leaves the panels ready for the next one.
+            processing = false;
             Cursor.lockState = CursorLockMode.None;
         }
 

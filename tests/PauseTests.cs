@@ -46,6 +46,14 @@ public class PauseTests : World
         Host.Press("InteractionB");
         Run(1f);
         Assert.True(Active("SettingsPanel"));
+        Get<Button>("CloseSettingsButton").onClick.Invoke();
+        Host.Frame();
+        Escape();
+        Escape();
+        Run(1f);
+        Host.Press("InteractionB");
+        Run(0.5f);
+        Assert.False(PausePanel.instance.PanelEnabled());
 
         Get<Button>("ContinueButton").onClick.Invoke();
         Assert.False(PausePanel.instance.PanelEnabled());
