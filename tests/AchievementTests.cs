@@ -16,7 +16,7 @@ public class AchievementTests : World
     }
 
     [Fact]
-    public void J13_CountersUnlockOnceAtTheirThresholdAndPlayGamesRecordsProgress()
+    public void CountersUnlockOnceAtTheirThresholdAndPlayGamesRecordsProgress()
     {
         Run(0.2f);
         Assert.True(Logged("Received stats and achievements from Steam"));

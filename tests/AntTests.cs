@@ -15,7 +15,7 @@ public class AntTests : World
     }
 
     [Fact]
-    public void J8_SpeechStopsOtherBubblesAndReactionsSoundOnlyFromIdle()
+    public void SpeechStopsOtherBubblesAndReactionsSoundOnlyFromIdle()
     {
         Play();
         Host.Press("Hint");
@@ -63,7 +63,7 @@ public class AntTests : World
     }
 
     [Fact]
-    public void J8_TheFleaRunsTheVataOnceAfterItsDelayAndFollowsTheSfxVolume()
+    public void TheFleaRunsTheVataOnceAfterItsDelayAndFollowsTheSfxVolume()
     {
         Play();
         Assert.Equal(PausePanel.SFXVolume, Get<AudioSource>("Flea").volume);
@@ -96,7 +96,7 @@ public class AntTests : World
     }
 
     [Fact]
-    public void J9_WalksMayTripAndJumpsFallEveryEighthTime()
+    public void WalksMayTripAndJumpsFallEveryEighthTime()
     {
         Play();
         Host.Send("Ant", "AntScaredWalk");
@@ -141,7 +141,7 @@ public class AntTests : World
     }
 
     [Fact]
-    public void J9_ClimbingIdleAnimationsAndTheSavedClickTarget()
+    public void ClimbingIdleAnimationsAndTheSavedClickTarget()
     {
         Play();
         Host.Send("Ant", "AntClimbUp", "2");

@@ -9,7 +9,7 @@ public class BootTests : World
     private string SaveFile => Path.Combine(data, "AntVentor_1_0.save");
 
     [Fact]
-    public void J1_SplashLoadsTheMenuThatOpensThePausePanelWithoutASave()
+    public void SplashLoadsTheMenuThatOpensThePausePanelWithoutASave()
     {
         Run(1f);
         Assert.Equal("MainMenu", Scene);
@@ -24,7 +24,7 @@ public class BootTests : World
     }
 
     [Fact]
-    public void J1_WithASaveTheMenuLoadsItOrStartsANewGameWhenTheIntroWasNotSeen()
+    public void WithASaveTheMenuLoadsItOrStartsANewGameWhenTheIntroWasNotSeen()
     {
         Play();
         KickStarter.variablesManager.GetVariable(11).val = 1;
@@ -46,7 +46,7 @@ public class BootTests : World
     }
 
     [Fact]
-    public void J2_NewGameResetsTheStateAndPlaysTheSubtitledIntroUntilTheThirdSpace()
+    public void NewGameResetsTheStateAndPlaysTheSubtitledIntroUntilTheThirdSpace()
     {
         Run(12f);
         PlayerPrefs.SetInt("TutorialWasShowed", 1);

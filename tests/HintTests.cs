@@ -20,7 +20,7 @@ public class HintTests : World
     }
 
     [Fact]
-    public void J7_HintsShowInTurnWithACooldownTimerAndStayUsedAfterARestart()
+    public void HintsShowInTurnWithACooldownTimerAndStayUsedAfterARestart()
     {
         Play();
         Assert.Equal("Hint01", ShownHint());

@@ -15,7 +15,7 @@ public class InventoryTests : World
     }
 
     [Fact]
-    public void J10_TheInventoryButtonOpensAndClosesTheMenuOverTheCursor()
+    public void TheInventoryButtonOpensAndClosesTheMenuOverTheCursor()
     {
         Play();
         CursorAt(300, 300);
@@ -50,7 +50,7 @@ public class InventoryTests : World
     }
 
     [Fact]
-    public void J11_HotspotsAndItemsHighlightTheCursorForAHeldItemThatFits()
+    public void HotspotsAndItemsHighlightTheCursorForAHeldItemThatFits()
     {
         Play();
         KickStarter.runtimeInventory.selectedItem = Item("Palka");

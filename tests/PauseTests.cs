@@ -17,7 +17,7 @@ public class PauseTests : World
     }
 
     [Fact]
-    public void J3_EscapeSavesAndPausesContinueResumesAndThePanelsSwap()
+    public void EscapeSavesAndPausesContinueResumesAndThePanelsSwap()
     {
         Play();
         bool paused = false;
@@ -111,7 +111,7 @@ public class PauseTests : World
     }
 
     [Fact]
-    public void J5_ASaveRestoresSceneVariablesInventoryAndPlayer()
+    public void ASaveRestoresSceneVariablesInventoryAndPlayer()
     {
         Play();
         GlobalVariables.SetBooleanValue(13, true);

@@ -9,7 +9,7 @@ public class SceneTests : World
     private static bool Showing(string name) => Active(name) && Get<Image>(name).enabled;
 
     [Fact]
-    public void J14_TheFirstRunTutorialAndItsHelpPages()
+    public void TheFirstRunTutorialAndItsHelpPages()
     {
         IntroVideoPlayerController.IntroWasShowed = true;
         Enter("1_LOCATION");
@@ -44,7 +44,7 @@ public class SceneTests : World
     }
 
     [Fact]
-    public void J15_TheTitlesScrollOnceThenOpenTheMenu()
+    public void TheTitlesScrollOnceThenOpenTheMenu()
     {
         Enter("Titles");
         Run(3.2f);
@@ -68,7 +68,7 @@ public class SceneTests : World
     }
 
     [Fact]
-    public void J16_TheDemoEndPanelShowsMinutesAfterTheMenuOrIntro()
+    public void TheDemoEndPanelShowsMinutesAfterTheMenuOrIntro()
     {
         Run(299f);
         Assert.False(Active("EndDemoPanel"));
@@ -93,7 +93,7 @@ public class SceneHelperTests : World
     private static bool State(string animator, string state) => Get<Animator>(animator).GetCurrentAnimatorStateInfo(0).IsName(state);
 
     [Fact]
-    public void J17_TheSceneHelpersDriveTheirObjects()
+    public void TheSceneHelpersDriveTheirObjects()
     {
         Play();
         foreach (string drop in new[] { "DropSpider1", "DropSpider3", "DropSpider0" })

@@ -24,7 +24,7 @@ public class SettingsTests : World
     }
 
     [Fact]
-    public void J4_SettingsKeepVolumesLanguageCursorScreenAndInput()
+    public void SettingsKeepVolumesLanguageCursorScreenAndInput()
     {
         OpenSettings();
         Get<Slider>("MusicSlider").value = 0.3f;
@@ -92,7 +92,7 @@ public class SettingsTests : World
     }
 
     [Fact]
-    public void J6_TheTableIsLookedUpIgnoringCaseAndPunctuationWithFallbacks()
+    public void TheTableIsLookedUpIgnoringCaseAndPunctuationWithFallbacks()
     {
         Host.Frame();
         LocalizationManager table = LocalizationManager.instance;
@@ -115,7 +115,7 @@ public class SettingsTests : World
     }
 
     [Fact]
-    public void J12_TheGamepadCursorMovesHoversAndUsesTheControlsAtItsTip()
+    public void TheGamepadCursorMovesHoversAndUsesTheControlsAtItsTip()
     {
         Run(12f);
         Assert.True(Active("Cursor"));
