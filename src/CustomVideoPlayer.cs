@@ -7,10 +7,6 @@ public class CustomVideoPlayer : MonoBehaviour
     [SerializeField]
     private GameObject offWhileVideoPlaying;
 
-    public CustomVideoPlayer()
-    {
-    }
-
     private void PlayVideo()
     {
         videoplayerObject.SetActive(true);

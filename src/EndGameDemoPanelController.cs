@@ -14,10 +14,6 @@ public class EndGameDemoPanelController : MonoBehaviour
     private int delayInMinutes;
     private UnityAction<Scene, Scene> onActiveSceneChanged;
 
-    public EndGameDemoPanelController()
-    {
-    }
-
     private void Awake()
     {
         // The handler is removed when this controller is destroyed.

@@ -5,10 +5,6 @@ public class FatAntController : MonoBehaviour
     [SerializeField]
     private Animator animator;
 
-    public FatAntController()
-    {
-    }
-
     /// <summary>
     /// Trigger names must match the Animator controller's parameters exactly.
     /// </summary>

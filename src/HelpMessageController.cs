@@ -27,10 +27,6 @@ public class HelpMessageController : MonoBehaviour
     private bool canPlaySoundEffect = false;
     private bool canProcess = true;
 
-    public HelpMessageController()
-    {
-    }
-
     private void Awake()
     {
         for (int i = 0; i < tutorialPointsButton.Count; i++)

@@ -14,10 +14,6 @@ public class HighlightCraftingInventoryItem : MonoBehaviour
     private List<Texture2D> highlightedCursors;
     private Dictionary<string, Texture2D> cursors = new Dictionary<string, Texture2D>();
 
-    public HighlightCraftingInventoryItem()
-    {
-    }
-
     private void Awake()
     {
         inventory = PlayerMenus.GetMenuWithName("InventoryUp");

@@ -18,10 +18,6 @@ public class HighlightInventoryItem : MonoBehaviour
     private bool fixHotspotHighlight;
     private List<HighlightInventoryItem> highlightConditions = new List<HighlightInventoryItem>();
 
-    public HighlightInventoryItem()
-    {
-    }
-
     private void Awake()
     {
         // The other copies on the same object are kept so one of them can keep the cursor when

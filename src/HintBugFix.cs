@@ -7,10 +7,6 @@ using UnityEngine;
 /// </summary>
 public class HintBugFix : MonoBehaviour
 {
-    public HintBugFix()
-    {
-    }
-
     private IEnumerator Start()
     {
         yield return new WaitForSeconds(5);

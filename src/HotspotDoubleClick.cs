@@ -13,10 +13,6 @@ public class HotspotDoubleClick : MonoBehaviour
     private float lastClickTime;
     private float catchTime = 0.2f;
 
-    public HotspotDoubleClick()
-    {
-    }
-
     private void Awake()
     {
         hotspot = GetComponent<Hotspot>();

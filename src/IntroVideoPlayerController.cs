@@ -13,10 +13,6 @@ public class IntroVideoPlayerController : MonoBehaviour
     /// </summary>
     private int pressedSkipCount = 0;
 
-    public IntroVideoPlayerController()
-    {
-    }
-
     /// <summary>
     /// Reads 0 when never saved, so the intro plays on first launch.
     /// </summary>

@@ -6,10 +6,6 @@ public class InventoryItemHelper : MonoBehaviour
     private Menu inventory;
     private bool shouldShowInventory;
 
-    public InventoryItemHelper()
-    {
-    }
-
     private void Awake()
     {
         inventory = PlayerMenus.GetMenuWithName("InventoryUp");

@@ -9,10 +9,6 @@ public class InventorySounds : MonoBehaviour
     [SerializeField]
     private List<AudioClip> audioClips = new List<AudioClip>();
 
-    public InventorySounds()
-    {
-    }
-
     /// <summary>
     /// Indexes beyond the list are ignored; a negative index would throw.
     /// </summary>

@@ -10,10 +10,6 @@ public class LocalizationItem : MonoBehaviour
     [SerializeField]
     private bool useMyriadProFont;
 
-    public LocalizationItem()
-    {
-    }
-
     private void Start()
     {
         data = GetComponent<Text>();

@@ -14,10 +14,6 @@ public class LocalizationManager : MonoBehaviour
     public UnityEvent onLocalizationChanged;
     private string localization;
 
-    public LocalizationManager()
-    {
-    }
-
     private void Awake()
     {
         instance = this;

@@ -20,10 +20,6 @@ public class MainMenuController : MonoBehaviour
     [SerializeField]
     private Sprite defaultCursor;
 
-    public MainMenuController()
-    {
-    }
-
     private void Awake()
     {
         // Graphics start fully transparent so they can fade in later.

@@ -21,10 +21,6 @@ public class StreamVideo : MonoBehaviour
 	[HideInInspector]
 	public bool isPreparing;
 
-	private void Awake()
-{
-}
-
 	/// <summary>
 	/// Stopping earlier runs first means re-enabling mid-playback restarts from preparation instead
 	/// of running two loops on one player.
