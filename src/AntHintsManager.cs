@@ -281,8 +281,6 @@ public class AntHintsManager : MonoBehaviour
         hintContent.gameObject.SetActive(false);
         canShowHint = true;
         Debug.Log("Hint Showed");
-
-        yield break;
     }
 
     /// <summary>

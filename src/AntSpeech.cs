@@ -73,8 +73,6 @@ public class AntSpeech : MonoBehaviour
         Debug.Log("Speech Showed");
 
         canShowSpeech = true;
-
-        yield break;
     }
     
     public void StopSpeech()

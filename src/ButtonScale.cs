@@ -10,11 +10,11 @@ public class ButtonScale : MonoBehaviour
 
 	public void OnMouseEnterScale()
 	{
-		base.transform.localScale = Vector3.one * this.scale;
+		transform.localScale = Vector3.one * scale;
 	}
 
 	public void OnMouseExitScale()
 	{
-		base.transform.localScale= Vector3.one;
+		transform.localScale = Vector3.one;
 	}
 }

@@ -6,6 +6,6 @@ public class DontDestroyOnLoad : MonoBehaviour
 	private void Start()
 	{
 		// The object persists from Start onward. Loading its own scene again adds another copy.
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		UnityEngine.Object.DontDestroyOnLoad(gameObject);
 	}
 }

@@ -8,7 +8,7 @@ public class FPSDisplay : MonoBehaviour
 	{
 		// A moving average: each frame moves 10% toward the latest frame time, which smooths
 		// spikes.
-		this.deltaTime += (Time.deltaTime - this.deltaTime) * 0.1f;
+		deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
 	}
 
 	private void OnGUI()
@@ -17,12 +17,12 @@ public class FPSDisplay : MonoBehaviour
 		int height = Screen.height;
 		GUIStyle guistyle = new GUIStyle();
 		// Height and font size are 2% of screen height with integer division, e.g. 21 px at 1080.
-		Rect position = new Rect(0f, 0f, (float)width, (float)(height * 2 / 100));
+		Rect position = new Rect(0f, 0f, width, height * 2 / 100);
 		guistyle.alignment = TextAnchor.UpperLeft;
 		guistyle.fontSize = height * 2 / 100;
 		guistyle.normal.textColor = new Color(0f, 0f, 0.5f, 1f);
-		float num = this.deltaTime * 1000f;
-		float num2 = 1f / this.deltaTime;
+		float num = deltaTime * 1000f;
+		float num2 = 1f / deltaTime;
 		string text = string.Format("{0:0.0} ms ({1:0.} fps)", num, num2);
 		GUI.Label(position, text, guistyle);
 	}

@@ -78,7 +78,7 @@ public class FleaVolume : MonoBehaviour
 			cachedVolume = hleaHiccupsAS.volume * volumeCoef;
 			hleaHiccupsAS.volume = cachedVolume;
 			AntHaveVata = true;
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (AntHaveVata)
 		{

@@ -26,13 +26,13 @@ public class HotspotDoubleClick : MonoBehaviour
             // counts as a double click.
             if (Time.time - lastClickTime < catchTime)
             {
-                if ((bool)hotspot && hotspot.IsOn() && KickStarter.stateHandler.gameState != GameState.Cutscene)
+                if (hotspot != null && hotspot.IsOn() && KickStarter.stateHandler.gameState != GameState.Cutscene)
                 {
                     Debug.LogError("Double Click: " + hotspot.gameObject.name);
                     // Global variable 39 is set on every double click, whether or not an
                     // interaction is assigned.
                     GlobalVariables.SetBooleanValue(39, true, true);
-                    if ((bool)interaction)
+                    if (interaction != null)
                     {
                         KickStarter.playerInteraction.StopMovingToHotspot();
                         interaction.Interact();

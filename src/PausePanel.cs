@@ -194,7 +194,7 @@ public class PausePanel : MonoBehaviour
         sfxSlider.value = SFXVolume;
 
         if (LanguageIndex == -1)
-            LanguageIndex = (int)LocalizationManager.GetLanguageIndex();
+            LanguageIndex = LocalizationManager.GetLanguageIndex();
 
         languageName.text = ((Languages)LanguageIndex).ToString();
 
@@ -220,7 +220,7 @@ public class PausePanel : MonoBehaviour
                     KickStarter.cursorManager.waitIcon.size = cursorsSizes[CursorSizeIndex];
 
                     if (KickStarter.settingsManager.inputMethod == InputMethod.MouseAndKeyboard)
-                        this.CreateCursor();
+                        CreateCursor();
                     else
                         Singleton<CustomGamepadController>.Instance.CreateCursor();
                 }
@@ -324,7 +324,7 @@ public class PausePanel : MonoBehaviour
         //find new scene
         SceneManager.activeSceneChanged += (arg0, arg1) =>
         {
-            this.sounds = FindObjectsOfType<Sound>().ToList();
+            sounds = FindObjectsOfType<Sound>().ToList();
             StartCoroutine(SetPausePanelState(false));
         };
 
@@ -445,7 +445,7 @@ public class PausePanel : MonoBehaviour
             StartCoroutine(ShowSaveLogo(showSaveLogo));
             if (SceneManager.GetActiveScene().name == "MainMenu")
                 audioSourceMusic.Play();
-            this.ShowCursor();
+            ShowCursor();
         }
         else
         {

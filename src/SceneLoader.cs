@@ -8,7 +8,7 @@ public class SceneLoader : MonoBehaviour
 	private void Awake()
 	{
 		// The last instance to run Awake overwrites the static reference.
-		SceneLoader.instance = this;
+		instance = this;
 	}
 
 	/// <summary>

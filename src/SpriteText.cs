@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SpriteText : MonoBehaviour
 {
-    public UnityEngine.TextMesh textMesh;
+    public TextMesh textMesh;
 
     void Start()
     {
@@ -10,7 +10,7 @@ public class SpriteText : MonoBehaviour
         Transform parent = transform.parent;
 
         Renderer parentRenderer = parent.GetComponent<Renderer>();
-        Renderer myRenderer = this.GetComponent<Renderer>();
+        Renderer myRenderer = GetComponent<Renderer>();
         // Shares the parent's sorting layer one order higher, so the text draws just above the
         // parent sprite; the parent needs a Renderer.
         myRenderer.sortingLayerID = parentRenderer.sortingLayerID;

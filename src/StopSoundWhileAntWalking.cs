@@ -6,7 +6,7 @@ public class StopSoundWhileAntWalking : MonoBehaviour {
 
     private void Awake() {
         // Without a Sound on the same object, sound stays null and Update does nothing.
-        sound = this.GetComponent<Sound>();
+        sound = GetComponent<Sound>();
     }
 
     void Update() {

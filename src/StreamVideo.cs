@@ -27,40 +27,39 @@ public class StreamVideo : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		this.isPreparing = false;
-		this.isPlaying = false;
-		base.StopAllCoroutines();
-		base.StartCoroutine(this.PlayVideo());
+		isPreparing = false;
+		isPlaying = false;
+		StopAllCoroutines();
+		StartCoroutine(PlayVideo());
 	}
 
 	private IEnumerator PlayVideo()
 	{
-		this.image.enabled = false;
-		this.audioSource.volume = (float)PausePanel.MusicVolume;
-		this.audioSource.Pause();
-		this.videoPlayer.Prepare();
-		this.isPreparing = true;
-		while (!this.videoPlayer.isPrepared)
+		image.enabled = false;
+		audioSource.volume = PausePanel.MusicVolume;
+		audioSource.Pause();
+		videoPlayer.Prepare();
+		isPreparing = true;
+		while (!videoPlayer.isPrepared)
 		{
 			yield return null;
 		}
 		yield return new WaitForSeconds(0.1f);
 		Debug.Log("Done Preparing Video");
-		this.isPreparing = false;
-		this.image.texture = this.videoPlayer.texture;
-		this.image.enabled = true;
-		this.videoPlayer.Play();
-		this.audioSource.Play();
-		this.isPlaying = true;
+		isPreparing = false;
+		image.texture = videoPlayer.texture;
+		image.enabled = true;
+		videoPlayer.Play();
+		audioSource.Play();
+		isPlaying = true;
 		Debug.Log("Playing Video");
 		// VideoPlayer.isPlaying is also false while paused, so pausing ends this loop and clears
 		// isPlaying.
-		while (this.videoPlayer.isPlaying)
+		while (videoPlayer.isPlaying)
 		{
 			yield return null;
 		}
-		this.isPlaying = false;
+		isPlaying = false;
 		Debug.Log("Done Playing Video");
-		yield break;
 	}
 }

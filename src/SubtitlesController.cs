@@ -13,23 +13,22 @@ public class SubtitlesController : MonoBehaviour
 	/// </summary>
 	private IEnumerator Start()
 	{
-		this.text.font = LocalizationManager.instance.GetFont(PausePanel.LanguageIndex, true);
+		text.font = LocalizationManager.instance.GetFont(PausePanel.LanguageIndex, true);
 		yield return new WaitForSeconds(5f);
-		this.text.text = LocalizationManager.instance.GetLocalizedString("Subtitles1");
+		text.text = LocalizationManager.instance.GetLocalizedString("Subtitles1");
 		yield return new WaitForSeconds(8f);
-		this.text.text = LocalizationManager.instance.GetLocalizedString("Subtitles2");
+		text.text = LocalizationManager.instance.GetLocalizedString("Subtitles2");
 		yield return new WaitForSeconds(3.5f);
-		this.text.text = LocalizationManager.instance.GetLocalizedString("Subtitles3");
+		text.text = LocalizationManager.instance.GetLocalizedString("Subtitles3");
 		yield return new WaitForSeconds(4f);
-		this.text.text = LocalizationManager.instance.GetLocalizedString("Subtitles4");
+		text.text = LocalizationManager.instance.GetLocalizedString("Subtitles4");
 		yield return new WaitForSeconds(4f);
-		this.text.text= LocalizationManager.instance.GetLocalizedString("Subtitles5");
+		text.text = LocalizationManager.instance.GetLocalizedString("Subtitles5");
 		yield return new WaitForSeconds(3f);
-		this.text.text = LocalizationManager.instance.GetLocalizedString("Subtitles6");
+		text.text = LocalizationManager.instance.GetLocalizedString("Subtitles6");
 		yield return new WaitForSeconds(7f);
-		this.text.text = LocalizationManager.instance.GetLocalizedString("Subtitles7");
+		text.text = LocalizationManager.instance.GetLocalizedString("Subtitles7");
 		yield return new WaitForSeconds(10f);
-		this.text.text = string.Empty;
-		yield break;
+		text.text = string.Empty;
 	}
 }

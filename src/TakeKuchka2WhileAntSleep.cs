@@ -10,14 +10,14 @@ public class TakeKuchka2WhileAntSleep : MonoBehaviour
 
 	private void Start()
 	{
-		this.hotSpot = base.GetComponent<Hotspot>();
+		hotSpot = GetComponent<Hotspot>();
 	}
 
 	private void Update()
 	{
 		// Sprite names must be FatAnt_ plus digits only, or int.Parse throws every frame.
-		int num = int.Parse(this.sleepedAnt.sprite.name.Replace("FatAnt_", string.Empty));
+		int num = int.Parse(sleepedAnt.sprite.name.Replace("FatAnt_", string.Empty));
 		// Only frames 202 to 280 inclusive enable it.
-		this.hotSpot.invButtons[0].isDisabled = (num < 202 || num > 280);
+		hotSpot.invButtons[0].isDisabled = (num < 202 || num > 280);
 	}
 }

@@ -18,10 +18,10 @@ public class TitlesSceneController : MonoBehaviour
 
 	private IEnumerator Start()
 	{
-		base.StartCoroutine(FadeInMusic(music, PausePanel.MusicVolume));
+		StartCoroutine(FadeInMusic(music, PausePanel.MusicVolume));
 		// Later visits skip the scroll: the background turns grey at once and the titles are
 		// hidden.
-		if (TitlesSceneController.TitlesWasShown)
+		if (TitlesWasShown)
 		{
 			bg.color= greyColor;
 			titlesRectTransform.gameObject.SetActive(false);
@@ -29,7 +29,7 @@ public class TitlesSceneController : MonoBehaviour
 		else
 		{
 			yield return new WaitForSeconds(startWaitTime);
-			base.StartCoroutine(this.ChangeColor(bg, greyColor, 10f));
+			StartCoroutine(ChangeColor(bg, greyColor, 10f));
 			while (titlesRectTransform.pivot.y > 0f)
 			{
 				// Pivot y falls by 1/50 per second, so each unit of pivot takes 50 s to scroll.
@@ -39,15 +39,14 @@ public class TitlesSceneController : MonoBehaviour
 		}
 		TitlesWasShown = true;
 		PausePanel.instance.StartCoroutine(PausePanel.instance.SetPausePanelState(true, true, false));
-		yield break;
 	}
 
 	private void Update()
 	{
-		if (this.initialized)
+		if (initialized)
 		{
 			// Volume follows the setting only after the fade-in ends, so the two never fight.
-			this.music.volume = (float)PausePanel.MusicVolume;
+			music.volume = PausePanel.MusicVolume;
 		}
 	}
 
@@ -61,7 +60,6 @@ public class TitlesSceneController : MonoBehaviour
 			image.color= Color.Lerp(image.color, targetColor, Time.deltaTime);
 			yield return null;
 		}
-		yield break;
 	}
 
 	private IEnumerator FadeInMusic(AudioSource audioSource, float targetVolume)
@@ -73,8 +71,7 @@ public class TitlesSceneController : MonoBehaviour
 			audioSource.volume += Time.deltaTime / 3f;
 			yield return null;
 		}
-		this.initialized = true;
-		yield break;
+		initialized = true;
 	}
 
 	public static bool TitlesWasShown
@@ -86,7 +83,7 @@ public class TitlesSceneController : MonoBehaviour
 		}
 		set
 		{
-			PlayerPrefs.SetInt("TitlesWasShown", (!value) ? 0 : 1);
+			PlayerPrefs.SetInt("TitlesWasShown", value ? 1 : 0);
 		}
 	}
 }

@@ -12,8 +12,7 @@ public class TriggerStateController : MonoBehaviour
 	{
 		// Any SetTriggerState call made within the first second is overwritten here.
 		yield return new WaitForSeconds(1f);
-		this.SetTriggerState((!this.enabledOnStart) ? 0 : 1);
-		yield break;
+		SetTriggerState(enabledOnStart ? 1 : 0);
 	}
 
 	public void SetTriggerState(int state)
@@ -21,11 +20,11 @@ public class TriggerStateController : MonoBehaviour
 		// Any value other than 1 turns the trigger off.
 		if (state == 1)
 		{
-			base.GetComponent<AC_Trigger>().TurnOn();
+			GetComponent<AC_Trigger>().TurnOn();
 		}
 		else
 		{
-			base.GetComponent<AC_Trigger>().TurnOff();
+			GetComponent<AC_Trigger>().TurnOff();
 		}
 	}
 }

@@ -25,12 +25,12 @@ public class TutorialAnimationFirst : MonoBehaviour, IPointerClickHandler, IPoin
 	public void OnPointerClick(PointerEventData eventData)
 	{
 		// Clicks count only inside the 6 s interactive window, and only with the right button.
-		if (this.interactable && eventData.button == PointerEventData.InputButton.Right)
+		if (interactable && eventData.button == PointerEventData.InputButton.Right)
 		{
 			// This also stops the Show loop, so the animation cycle ends after the first accepted
 			// click.
-			base.StopAllCoroutines();
-			base.StartCoroutine(this.ShowSpeech());
+			StopAllCoroutines();
+			StartCoroutine(ShowSpeech());
 		}
 	}
 
@@ -38,64 +38,62 @@ public class TutorialAnimationFirst : MonoBehaviour, IPointerClickHandler, IPoin
 	{
 		// Tracked so that Show can switch to the question cursor when the window opens under a
 		// resting pointer.
-		this.overButton = true;
-		if (this.interactable)
+		overButton = true;
+		if (interactable)
 		{
-			CreateCursor(this.cursorQuestionSprite);
+			CreateCursor(cursorQuestionSprite);
 		}
 		else
 		{
-			CreateCursor(this.cursorHandSprite);
+			CreateCursor(cursorHandSprite);
 		}
 	}
 
 	public void OnPointerExit(PointerEventData eventData)
 	{
-		this.overButton = false;
-		CreateCursor(this.cursorHandSprite);
+		overButton = false;
+		CreateCursor(cursorHandSprite);
 	}
 
 	private void OnEnable()
 	{
-		this.speech.SetActive(false);
-		CreateCursor(this.cursorHandSprite);
-		base.StartCoroutine(this.Show());
+		speech.SetActive(false);
+		CreateCursor(cursorHandSprite);
+		StartCoroutine(Show());
 	}
 
 	private void OnDisable()
 	{
-		this.speech.SetActive(false);
+		speech.SetActive(false);
 		// OnEnable starts Show again, so disabling and re-enabling restarts the cycle from the
 		// non-interactive part.
-		base.StopAllCoroutines();
-		CreateCursor(this.cursorHandSprite);
+		StopAllCoroutines();
+		CreateCursor(cursorHandSprite);
 	}
 
 	private IEnumerator Show()
 	{
 		// Each cycle lasts 10.5 s: 4.5 s non-interactive, then 6 s interactive.
-		for (;;)
+		while (true)
 		{
-			CreateCursor(this.cursorHandSprite);
-			this.interactable = false;
-			this.animator.SetTrigger("StartTutorial");
+			CreateCursor(cursorHandSprite);
+			interactable = false;
+			animator.SetTrigger("StartTutorial");
 			yield return new WaitForSeconds(4.5f);
-			this.interactable = true;
-			if (this.overButton)
+			interactable = true;
+			if (overButton)
 			{
-				CreateCursor(this.cursorQuestionSprite);
+				CreateCursor(cursorQuestionSprite);
 			}
 			yield return new WaitForSeconds(6f);
 		}
-		yield break;
 	}
 
 	private IEnumerator ShowSpeech()
 	{
-		this.speech.SetActive(true);
+		speech.SetActive(true);
 		yield return new WaitForSeconds(2f);
-		this.helpController.ShowNextContent(-1);
-		yield break;
+		helpController.ShowNextContent(-1);
 	}
 
 	/// <summary>
@@ -113,10 +111,10 @@ public class TutorialAnimationFirst : MonoBehaviour, IPointerClickHandler, IPoin
 		Cursor.visible = true;
 		Cursor.SetCursor(texture2D, Vector2.zero, CursorMode.Auto);
 		// The texture made for the cursor before is shown no more.
-		if (this.cursorTexture != null)
+		if (cursorTexture != null)
 		{
-			UnityEngine.Object.Destroy(this.cursorTexture);
+			Destroy(cursorTexture);
 		}
-		this.cursorTexture = texture2D;
+		cursorTexture = texture2D;
 	}
 }

@@ -10,16 +10,15 @@ public class TutorialAnimationFirst2 : MonoBehaviour
 
 	private IEnumerator Start()
 	{
-		for (;;)
+		while (true)
 		{
 			// Uses the Shield-suffixed trigger when that manager is activated. The cycle repeats
 			// every 5.6 s, with speech visible for 4.4 s.
-			this.animator.SetTrigger("StartTutorial" + ((!Singleton<nVidiaShieldManager>.Instance.activated) ? string.Empty : "Shield"));
+			animator.SetTrigger("StartTutorial" + (Singleton<nVidiaShieldManager>.Instance.activated ? "Shield" : string.Empty));
 			yield return new WaitForSeconds(1.2f);
-			this.speech.SetActive(true);
+			speech.SetActive(true);
 			yield return new WaitForSeconds(4.4f);
-			this.speech.SetActive(false);
+			speech.SetActive(false);
 		}
-		yield break;
 	}
 }

@@ -10,9 +10,9 @@ public class TutorialController : MonoBehaviour
 	private IEnumerator Start()
 	{
 		// Only on the first run: AC stays off until something else deactivates the panel.
-		if (!TutorialController.TutorialWasShowed)
+		if (!TutorialWasShowed)
 		{
-			this.panel.SetActive(true);
+			panel.SetActive(true);
 			yield return new WaitForSeconds(1f);
 			KickStarter.TurnOffAC();
 			if (KickStarter.settingsManager.inputMethod == InputMethod.KeyboardOrController)
@@ -24,7 +24,7 @@ public class TutorialController : MonoBehaviour
 			{
 				Cursor.visible = true;
 			}
-			while (this.panel.activeInHierarchy)
+			while (panel.activeInHierarchy)
 			{
 				yield return null;
 			}
@@ -32,12 +32,11 @@ public class TutorialController : MonoBehaviour
 		// Runs on both paths, so AC is re-enabled and the flag is set even when the tutorial is
 		// skipped.
 		KickStarter.TurnOnAC();
-		TutorialController.TutorialWasShowed = true;
+		TutorialWasShowed = true;
 		// This cursor reset happens on every Start, not only after the tutorial.
 		PlayerCursor.customCursor.texture = null;
 		PlayerCursor.customCursor.size = 2147483647f;
 		KickStarter.cursorManager.cursorRendering = CursorRendering.Software;
-		yield break;
 	}
 
 	public static bool TutorialWasShowed
@@ -48,7 +47,7 @@ public class TutorialController : MonoBehaviour
 		}
 		set
 		{
-			PlayerPrefs.SetInt("TutorialWasShowed", (!value) ? 0 : 1);
+			PlayerPrefs.SetInt("TutorialWasShowed", value ? 1 : 0);
 		}
 	}
 }

@@ -9,7 +9,7 @@ public class WardenDistracted : MonoBehaviour
 
 	public void DistractWardenAfterDelay()
 	{
-		base.StartCoroutine(this.DistractCoroutine());
+		StartCoroutine(DistractCoroutine());
 	}
 
 	private IEnumerator DistractCoroutine()
@@ -17,6 +17,5 @@ public class WardenDistracted : MonoBehaviour
 		// Every call starts its own timer; each one sets local variable 9 to 1.
 		yield return new WaitForSeconds(distractDelay);
 		KickStarter.localVariables.localVars[9].SetValue(1, SetVarMethod.SetValue);
-		yield break;
 	}
 }
