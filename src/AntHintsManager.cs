@@ -64,10 +64,10 @@ public class AntHintsManager : MonoBehaviour
 
         // The handler is added on every Awake and never removed, so each instance leaves one
         // subscription behind.
-        SceneManager.activeSceneChanged += (_, arg1) =>
+        SceneManager.activeSceneChanged += (_, scene) =>
         {
             canShowHint = true;
-            if (arg1.name =="Titles"){
+            if (scene.name =="Titles"){
                 // Reaching the titles scene with no cooldown ever stored (the MinValue default)
                 // triggers the unlock.
                 if (HintWillBeAvailableAt.Equals(DateTime.MinValue) && SteamAntVentor.Instance != null){
@@ -265,7 +265,7 @@ public class AntHintsManager : MonoBehaviour
             audioSource.clip = startAudioClip;
             audioSource.Play();
 
-            spriteText.textMesh.color = new Color(1f, 1f, 1f, 1f);
+            spriteText.textMesh.color = Color.white;
 
             yield return new WaitForSeconds(2f);
 

@@ -18,7 +18,7 @@ public class CustomGamepadCursor : MonoBehaviour
         {
             ColorBlock buttonColors = crossOutButton.button.colors;
             // Makes the cross-out button visible while hovered and transparent again on exit.
-            buttonColors.normalColor = new Color(1f, 1f, 1f, 1f);
+            buttonColors.normalColor = Color.white;
             crossOutButton.button.colors = buttonColors;
         }
     }

@@ -17,9 +17,9 @@ public class EndGameDemoPanelController : MonoBehaviour
     private void Awake()
     {
         // The handler is removed when this controller is destroyed.
-        SceneManager.activeSceneChanged += onActiveSceneChanged = (_, x) =>
+        SceneManager.activeSceneChanged += onActiveSceneChanged = (_, scene) =>
         {
-            if (x.name == "MainMenu" || x.name == "IntroVideo")
+            if (scene.name == "MainMenu" || scene.name == "IntroVideo")
             {
                 // Restarting clears any earlier countdown, so reaching the menu again resets the
                 // timer rather than adding a second one.

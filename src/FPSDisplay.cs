@@ -21,9 +21,7 @@ public class FPSDisplay : MonoBehaviour
 		guistyle.alignment = TextAnchor.UpperLeft;
 		guistyle.fontSize = height * 2 / 100;
 		guistyle.normal.textColor = new Color(0f, 0f, 0.5f, 1f);
-		float num = deltaTime * 1000f;
-		float num2 = 1f / deltaTime;
-		string text = string.Format("{0:0.0} ms ({1:0.} fps)", num, num2);
+		string text = string.Format("{0:0.0} ms ({1:0.} fps)", deltaTime * 1000f, 1f / deltaTime);
 		GUI.Label(position, text, guistyle);
 	}
 }

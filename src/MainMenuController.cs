@@ -23,9 +23,9 @@ public class MainMenuController : MonoBehaviour
     private void Awake()
     {
         // Graphics start fully transparent so they can fade in later.
-        foreach (Graphic canvasGroup in loadingCanvas.GetComponentsInChildren<Graphic>())
+        foreach (Graphic graphic in loadingCanvas.GetComponentsInChildren<Graphic>())
         {
-            canvasGroup.CrossFadeAlpha(0f, 0.0001f, true);
+            graphic.CrossFadeAlpha(0f, 0.0001f, true);
         }
         KickStarter.options.SetVolume(SoundType.Music, PausePanel.MusicVolume);
         KickStarter.options.SetVolume(SoundType.SFX, PausePanel.SFXVolume);
@@ -48,9 +48,9 @@ public class MainMenuController : MonoBehaviour
         antrilogyLogo.gameObject.SetActive(true);
         antrilogyLogo.SetTrigger("FadeAntrilogyLogo");
         yield return new WaitForSeconds(2f);
-        foreach (Graphic canvasGroup in mainCanvas.GetComponentsInChildren<Graphic>())
+        foreach (Graphic graphic in mainCanvas.GetComponentsInChildren<Graphic>())
         {
-            canvasGroup.CrossFadeAlpha(0f, 1f, false);
+            graphic.CrossFadeAlpha(0f, 1f, false);
         }
         yield return new WaitForSeconds(1f);
         // With no save the pause panel opens; otherwise the loading screen fades in first.
@@ -61,9 +61,9 @@ public class MainMenuController : MonoBehaviour
         else
         {
             loadingCanvas.gameObject.SetActive(true);
-            foreach (Graphic canvasGroup in loadingCanvas.GetComponentsInChildren<Graphic>())
+            foreach (Graphic graphic in loadingCanvas.GetComponentsInChildren<Graphic>())
             {
-                canvasGroup.CrossFadeAlpha(1f, 1f, false);
+                graphic.CrossFadeAlpha(1f, 1f, false);
             }
             yield return new WaitForSeconds(1f);
             // The save is checked again after the fade; loading needs the intro to have been shown
@@ -72,7 +72,7 @@ public class MainMenuController : MonoBehaviour
             {
                 PlayerCursor.customCursor.texture = null;
                 // An oversized cursor size is set just before loading the game.
-                PlayerCursor.customCursor.size = 2147483647f;
+                PlayerCursor.customCursor.size = int.MaxValue;
                 AutoSave.LoadGame();
                 Debug.Log("Load Game");
             }

@@ -199,7 +199,7 @@ public class PausePanel : MonoBehaviour
         languageName.text = ((Languages)LanguageIndex).ToString();
 
         foreach (var toggleCursor in togglesCursor)
-            toggleCursor.onValueChanged.AddListener((arg0) =>
+            toggleCursor.onValueChanged.AddListener((isOn) =>
             {
                 var cursorsSizes = new List<float>()
                 {
@@ -208,7 +208,7 @@ public class PausePanel : MonoBehaviour
                     0.05f //3
                 };
 
-                if (arg0)
+                if (isOn)
                 {
                     PlayOnClickSound(false, 0);
                     CursorSizeIndex = togglesCursor.IndexOf(toggleCursor);
@@ -230,17 +230,17 @@ public class PausePanel : MonoBehaviour
         togglesCursor[CursorSizeIndex].onValueChanged.Invoke(true);
 
 
-        toggleWindowed.onValueChanged.AddListener((arg0) =>
+        toggleWindowed.onValueChanged.AddListener((isOn) =>
         {
             PlayOnClickSound(false, 0);
-            Screen.fullScreen = !arg0;
+            Screen.fullScreen = !isOn;
         });
 
         toggleWindowed.isOn = !Screen.fullScreen;
         toggleWindowed.onValueChanged.Invoke(!Screen.fullScreen);
 
-        toggleLightUp.onValueChanged.AddListener((arg0) =>
-            ActiveZone.ActiveZoneEnabled = arg0
+        toggleLightUp.onValueChanged.AddListener((isOn) =>
+            ActiveZone.ActiveZoneEnabled = isOn
         );
         toggleLightUp.isOn = ActiveZone.ActiveZoneEnabled;
         toggleLightUp.onValueChanged.Invoke(ActiveZone.ActiveZoneEnabled);
@@ -249,9 +249,9 @@ public class PausePanel : MonoBehaviour
         CursorInputMethod = PlayerPrefs.GetInt("CursorInputMethod", 1);
         foreach (var item in togglesInput)
         {
-            item.onValueChanged.AddListener((arg0) =>
+            item.onValueChanged.AddListener((isOn) =>
             {
-                if (!arg0)
+                if (!isOn)
                     return;
 
                 CursorInputMethod = togglesInput.IndexOf(item);
@@ -302,9 +302,9 @@ public class PausePanel : MonoBehaviour
                 resolutionsDropDown.value = resolutionsDropDown.options.Count() - 1;
         }
 
-        resolutionsDropDown.onValueChanged.AddListener((arg) =>
+        resolutionsDropDown.onValueChanged.AddListener((index) =>
         {
-            var parts = resolutionsDropDown.options[arg].text.Replace(" x ", ",").Split(',');
+            var parts = resolutionsDropDown.options[index].text.Replace(" x ", ",").Split(',');
             int width = 0;
             int height = 0;
             if (int.TryParse(parts[0], out width) && int.TryParse(parts[1], out height))
@@ -322,7 +322,7 @@ public class PausePanel : MonoBehaviour
         cursorSpeedSlider.value = CursorSpeedValue;
 
         //find new scene
-        SceneManager.activeSceneChanged += (arg0, arg1) =>
+        SceneManager.activeSceneChanged += (_, _) =>
         {
             sounds = FindObjectsOfType<Sound>().ToList();
             StartCoroutine(SetPausePanelState(false));

@@ -30,8 +30,8 @@ public class ShowInventoryHelper : MonoBehaviour
     {
         // The same button press both opens and closes the menu, so each branch returns to avoid
         // toggling twice in one frame.
-        bool ballTwoDirectionalScroll = Input.GetButtonDown("InventoryButton");
-        if (inventory != null && !isInventoryVisible && ballTwoDirectionalScroll && KickStarter.stateHandler.gameState != GameState.Cutscene && !ShouldBlockInventory())
+        bool inventoryButtonPressed = Input.GetButtonDown("InventoryButton");
+        if (inventory != null && !isInventoryVisible && inventoryButtonPressed && KickStarter.stateHandler.gameState != GameState.Cutscene && !ShouldBlockInventory())
         {
             inventory.TurnOn(true);
             isInventoryVisible = true;
@@ -43,7 +43,7 @@ public class ShowInventoryHelper : MonoBehaviour
 
             cachedCursorPosition = KickStarter.playerInput.GetMousePosition();
 
-            if (ballTwoDirectionalScroll)
+            if (inventoryButtonPressed)
             {
                 Vector2 inventoryBoxCentre = inventory.GetSlotCentre(inventory.GetElementWithName("InventoryBox"), 0);
                 // Menu slot centres are measured from the top, so y is flipped to screen
@@ -53,11 +53,11 @@ public class ShowInventoryHelper : MonoBehaviour
             return;
         }
         // Also closes in a cutscene with no selected item, or when ShouldBlockInventory holds.
-        if (isInventoryVisible && ballTwoDirectionalScroll || (KickStarter.runtimeInventory.selectedItem == null && KickStarter.stateHandler.gameState == GameState.Cutscene || ShouldBlockInventory()))
+        if (isInventoryVisible && inventoryButtonPressed || (KickStarter.runtimeInventory.selectedItem == null && KickStarter.stateHandler.gameState == GameState.Cutscene || ShouldBlockInventory()))
         {
             inventory.TurnOff(true, true);
             isInventoryVisible = false;
-            if (ballTwoDirectionalScroll)
+            if (inventoryButtonPressed)
             {
                 KickStarter.playerInput.SetXBoxCursorPosition(cachedCursorPosition);
             }

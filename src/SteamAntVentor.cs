@@ -28,7 +28,7 @@ public class SteamAntVentor : MonoBehaviour {
     /// Holds whole minutes rather than seconds, because UpdateTimer adds 1 every 60 seconds. It is
     /// stored as an int stat.
     /// </summary>
-    private int m_fTimeInGame;                                
+    private int m_nTimeInGame;                                
 
     protected Callback<UserStatsReceived_t> m_UserStatsReceived;
     protected Callback<UserStatsStored_t> m_UserStatsStored;
@@ -147,8 +147,7 @@ public class SteamAntVentor : MonoBehaviour {
                 case Achievement.sluggish:
 					// 2.5 * 60 = 150, so with one tick per minute this unlocks after 150 minutes
 					// of play.
-					int seconds = 60;
-                    if (m_fTimeInGame >= 2.5f * (float)seconds)
+                    if (m_nTimeInGame >= 2.5f * 60)
                         UnlockAchievement(achievement);
                     break;
                 case Achievement.smart:
@@ -187,7 +186,7 @@ public class SteamAntVentor : MonoBehaviour {
             SteamUserStats.SetStat("IsDJ", m_bDJ ? 1 : 0);
             SteamUserStats.SetStat("IsSycophant", m_bSycophant ? 1 : 0);
             SteamUserStats.SetStat("IsSmart", m_bSmart ? 1 : 0);
-            SteamUserStats.SetStat("TimeInGame", m_fTimeInGame);
+            SteamUserStats.SetStat("TimeInGame", m_nTimeInGame);
 
             // The flag clears only when StoreStats returns true, so a failed store is retried on
             // the next frame.
@@ -257,7 +256,7 @@ public class SteamAntVentor : MonoBehaviour {
                 SteamUserStats.GetStat("TotalBullyCount", out m_nTotalBullyCount);
                 SteamUserStats.GetStat("TotalDelegatorCount", out m_nTotalDelegatorCount);
 
-                SteamUserStats.GetStat("TimeInGame", out m_fTimeInGame);
+                SteamUserStats.GetStat("TimeInGame", out m_nTimeInGame);
             } else {
                 Debug.Log("RequestStats - failed, " + pCallback.m_eResult);
             }
@@ -401,7 +400,7 @@ public class SteamAntVentor : MonoBehaviour {
 	/// </summary>
     public void AddSluggish(int count) {
         // Each unit is one minute.
-        m_fTimeInGame += count;
+        m_nTimeInGame += count;
 
         m_bStoreStats = true;
     }
@@ -429,7 +428,7 @@ public class SteamAntVentor : MonoBehaviour {
         m_bDJ = false;
         m_bSycophant = false;
         m_bSmart = false;
-        m_fTimeInGame = 0;
+        m_nTimeInGame = 0;
     }
 
     /// <summary>

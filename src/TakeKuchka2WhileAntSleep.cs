@@ -16,8 +16,8 @@ public class TakeKuchka2WhileAntSleep : MonoBehaviour
 	private void Update()
 	{
 		// Sprite names must be FatAnt_ plus digits only, or int.Parse throws every frame.
-		int num = int.Parse(sleepedAnt.sprite.name.Replace("FatAnt_", string.Empty));
+		int frame = int.Parse(sleepedAnt.sprite.name.Replace("FatAnt_", string.Empty));
 		// Only frames 202 to 280 inclusive enable it.
-		hotSpot.invButtons[0].isDisabled = (num < 202 || num > 280);
+		hotSpot.invButtons[0].isDisabled = frame < 202 || frame > 280;
 	}
 }

@@ -103,18 +103,17 @@ public class TutorialAnimationFirst : MonoBehaviour, IPointerClickHandler, IPoin
 	/// </summary>
 	public void CreateCursor(Sprite sprite)
 	{
-		Sprite sprite2 = sprite;
-		Texture2D texture2D = new Texture2D((int)sprite2.textureRect.width, (int)sprite2.textureRect.height);
-		Color[] pixels = sprite2.texture.GetPixels((int)sprite2.textureRect.x, (int)sprite2.textureRect.y, (int)sprite2.textureRect.width, (int)sprite2.textureRect.height);
-		texture2D.SetPixels(pixels);
-		texture2D.Apply();
+		Texture2D texture = new Texture2D((int)sprite.textureRect.width, (int)sprite.textureRect.height);
+		Color[] pixels = sprite.texture.GetPixels((int)sprite.textureRect.x, (int)sprite.textureRect.y, (int)sprite.textureRect.width, (int)sprite.textureRect.height);
+		texture.SetPixels(pixels);
+		texture.Apply();
 		Cursor.visible = true;
-		Cursor.SetCursor(texture2D, Vector2.zero, CursorMode.Auto);
+		Cursor.SetCursor(texture, Vector2.zero, CursorMode.Auto);
 		// The texture made for the cursor before is shown no more.
 		if (cursorTexture != null)
 		{
 			Destroy(cursorTexture);
 		}
-		cursorTexture = texture2D;
+		cursorTexture = texture;
 	}
 }

@@ -35,7 +35,7 @@ public class TutorialController : MonoBehaviour
 		TutorialWasShowed = true;
 		// This cursor reset happens on every Start, not only after the tutorial.
 		PlayerCursor.customCursor.texture = null;
-		PlayerCursor.customCursor.size = 2147483647f;
+		PlayerCursor.customCursor.size = int.MaxValue;
 		KickStarter.cursorManager.cursorRendering = CursorRendering.Software;
 	}
 
