@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class CustomVideoPlayer : MonoBehaviour
@@ -22,7 +23,7 @@ public class CustomVideoPlayer : MonoBehaviour
             offWhileVideoPlaying.SetActive(true);
     }
 
-    private System.Collections.IEnumerator HideObject()
+    private IEnumerator HideObject()
     {
         yield return new WaitForSeconds(0.1f);
         if (offWhileVideoPlaying != null)

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -34,7 +35,7 @@ public class EndGameDemoPanelController : MonoBehaviour
         SceneManager.activeSceneChanged -= onActiveSceneChanged;
     }
 
-    private System.Collections.IEnumerator Process()
+    private IEnumerator Process()
     {
         // A delay of zero shows the panel on the next frame; 2 minutes waits 120 seconds.
         yield return new WaitForSeconds(60 * delayInMinutes);

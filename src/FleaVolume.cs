@@ -1,3 +1,4 @@
+using System.Collections;
 using AC;
 using UnityEngine;
 
@@ -42,7 +43,7 @@ public class FleaVolume : MonoBehaviour
 		antSpriteRenderer = KickStarter.player.spriteChild.GetComponent<SpriteRenderer>();
 	}
 
-	private System.Collections.IEnumerator Start()
+	private IEnumerator Start()
 	{
 		cachedVolume = hleaHiccupsAS.volume;
 		// The delayed sequence runs only once per saved flag; afterwards the volume is simply

@@ -92,7 +92,7 @@ public class HelpMessageController : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator ShowNextContentCoroutine(int nextIndex = -1)
+    private IEnumerator ShowNextContentCoroutine(int nextIndex = -1)
     {
         canProcess = false;
         SetActiveContentState(false);

@@ -1,3 +1,4 @@
+using System.Collections;
 using AC;
 using UnityEngine;
 
@@ -20,7 +21,7 @@ public class InventoryItemHelper : MonoBehaviour
     /// Keeps the inventory forced open for the given seconds and plays its sound at 0.3 seconds;
     /// values under 0.3 give a negative wait, which ends at once.
     /// </summary>
-    private System.Collections.IEnumerator ShowInventoryCoroutine(float seconds = 2f)
+    private IEnumerator ShowInventoryCoroutine(float seconds = 2f)
     {
         shouldShowInventory = true;
         yield return new WaitForSeconds(0.3f);

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using AC;
 using UnityEngine;
 using UnityEngine.UI;
@@ -84,7 +85,7 @@ public class MainMenuController : MonoBehaviour
     }
 
     [SerializeField]
-    private System.Collections.Generic.List<UnityEngine.AudioClip> audioClips;
+    private List<AudioClip> audioClips;
 
     public static bool shouldStartNewGame;
 }
