@@ -245,8 +245,6 @@ public class PausePanel : MonoBehaviour
         toggleLightUp.isOn = ActiveZone.ActiveZoneEnabled;
         toggleLightUp.onValueChanged.Invoke(ActiveZone.ActiveZoneEnabled);
 
-        // A first run starts with the gamepad; a saved choice is kept.
-        CursorInputMethod = PlayerPrefs.GetInt("CursorInputMethod", 1);
         foreach (var item in togglesInput)
         {
             item.onValueChanged.AddListener((isOn) =>
@@ -630,9 +628,10 @@ public class PausePanel : MonoBehaviour
         set => PlayerPrefs.SetInt("CursorSize", value);
     }
 
+    // A first run starts with the gamepad; a saved choice is kept.
     public static int CursorInputMethod
     {
-        get => PlayerPrefs.GetInt("CursorInputMethod", 0);
+        get => PlayerPrefs.GetInt("CursorInputMethod", 1);
         set => PlayerPrefs.SetInt("CursorInputMethod", value);
     }
 
